@@ -1,0 +1,4 @@
+// A plain stand-in for the Unity engine.
+namespace UnityEngine
+{
+}
