@@ -63,7 +63,7 @@ public class AchievementDlg : BaseUI
         if (!LocalDB.hasGotAchievement && hasNewAchievements())
         {
             HandDlg.Positions[HandDlg.GET_ACHIEVEMENT] = new Vector3(56.13634f, 301.2696f, 0);
-            Facade.Instance.SendNotification(AppConst.Hand, HandDlg.GET_ACHIEVEMENT);// 设置小手位置
+            Facade.Instance.SendNotification(Constant.SHOW_HAND, HandDlg.GET_ACHIEVEMENT);// 设置小手位置
         }
     }
         
@@ -84,18 +84,18 @@ public class AchievementDlg : BaseUI
     {
         IFacade facade = Facade.Instance;
 
-        facade.SendNotification(AppConst.PlayEffect, "click");
+        facade.SendNotification(NotificationHelper.PLAY_SOUND, "click");
         GameObject target = UICamera.lastHit.collider.gameObject;
 
         
         if (target.name.Equals("backBtn")) //返回按钮
         {
-            facade.SendNotification(AppConst.MAIN_MENU);
+            facade.SendNotification(Constant.MAINDLG_SHOW);
             Hide();
         }
         else if (target.name.Equals("rate"))
         {
-            facade.SendNotification(AppConst.Rate, gameObject);
+            facade.SendNotification(Constant.RATE_CLICKED, gameObject);
         }
         else if (target.name.Equals("Box"))
         {
@@ -108,7 +108,7 @@ public class AchievementDlg : BaseUI
                 if (!LocalDB.hasGotAchievement)
                 {
                     LocalDB.hasGotAchievement = true;
-                    Facade.Instance.SendNotification(Note.UPDATE_ICON);
+                    Facade.Instance.SendNotification(Constant.UPDATE_ICON);
                 }
 
 
@@ -124,7 +124,7 @@ public class AchievementDlg : BaseUI
 
         if (!LocalDB.hasGotAchievement)
         {
-            Facade.Instance.SendNotification(Note.UPDATE_ICON);
+            Facade.Instance.SendNotification(Constant.UPDATE_ICON);
         }
         
     }

@@ -55,7 +55,7 @@ public class CountDownShow : BasePopupUI
     {
         base.Hide();
         // Hiding this screen always brings up the in-race display.
-        Facade.Instance.SendNotification(Const.SHOW_GAMEUI);
+        Facade.Instance.SendNotification(NotificationHelper.SHOW_GAMEUI);
         startCountDown = false;
     }
 
@@ -73,7 +73,7 @@ public class CountDownShow : BasePopupUI
 	    {
             if (Input.GetMouseButtonDown(0))
             {
-                if (Game.Instance.state == Game.State.RaceStartWaitting)
+                if (Game.Instance.state == Game.ST_DEMO)
                 {
                     StartCountDown();
                 }
@@ -86,7 +86,7 @@ public class CountDownShow : BasePopupUI
         startCountDown = true;
         Hide();
 
-        Facade.Instance.SendNotification(Const.GAME_COUNTDOWN_COMPLETED, "start");
+        Facade.Instance.SendNotification(NotificationHelper.START_GAME, "start");
     }
 
     void ShowNum(int idx)

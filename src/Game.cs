@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using NorvaDex.Patterns;
 using NorvaDex;
 using NorvaDex.Interfaces;
-using HutongGames;
 
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -134,6 +133,7 @@ public class Game : MonoBehaviour
     private static GameUI ui = null;//设置了null，明确所有权，该对象是从GameUI实例化
     private static GameScene scene = null;
     public static Sight sight = null;
+    private PoliceCar policeCar;
     public static bool Test = true;
     private bool isNpcMotoAnimationPlayOver = false;
     private float addForceTimer = 0;
@@ -369,7 +369,7 @@ public class Game : MonoBehaviour
         {
             if (_curState == 1)
             {
-                Facade.Instance.SendNotification(GameOperations.GameOperations_MENU);
+                Facade.Instance.SendNotification(NotificationHelper.SHOW_PAUSE);
             }
         }
         if (scene == null || Global.m_gamePause == true) return;
@@ -500,7 +500,7 @@ public class Game : MonoBehaviour
 					rideWaterConfig.setIterations(-1, GoLoopType.PingPong);
 					rideWaterConfig.vector3YProp("localPosition",0.5f,false);
 					Go.to(mycar_transform.Find ("water"),0.5f,rideWaterConfig);
-					Facade.Instance.SendNotification(GameOperations.GameOperations_HIDE_GUI_TOUCHTOGO);
+					Facade.Instance.SendNotification(NotificationHelper.TOUCH_TO_GO_ON_TOUCH);
 				}
 				break;
             case ST_RIDEON_ANIMATION:
@@ -837,6 +837,7 @@ public class Game : MonoBehaviour
 		if (Time.frameCount % 10 == 0) {
 						NpcCar.GenerateNpcCars ();
 				}
+		policeCar.Active();
 	}
 
 
@@ -1265,6 +1266,7 @@ public class Game : MonoBehaviour
         alphaColor_shader = Shader.Find("iPhone/AlphaBlend_Color");
         alpha_shader = Shader.Find("iPhone/AlphaBlend");
         solid_shader = Shader.Find("iPhone/SolidTexture");
+        policeCar = new PoliceCar(GameScene.LoadGameObject(Global.POLICE_CAR).transform);
         InitGame();
     }
     
@@ -1272,13 +1274,13 @@ public class Game : MonoBehaviour
     {
         state = Game.ST_COUNTDOWN;
         SetCarUnHiding();
-        Facade.Instance.SendNotification(GameOperations.GameOperations_COUNTDOWN);
+        Facade.Instance.SendNotification(NotificationHelper.TOUCH_TO_GO_IN);
     }
 	
 	public void WaitTouchToGo()
 	{
 		state = Game.ST_READYTORIDE;
-		Facade.Instance.SendNotification (GameOperations.GameOperations_SHOW_GUI_TOUCHTOGO);
+		Facade.Instance.SendNotification (NotificationHelper.TOUCH_TO_GO_GAME_START);
 		Debug.Log("show touc to go");
 	}
 	
@@ -1305,7 +1307,7 @@ public class Game : MonoBehaviour
         state = Game.ST_RUN;
         game_start_time = Time.time;
         ui.StartGame();
-        Facade.Instance.SendNotification(GameOperations.GameOperations_BGAUDIO);
+        Facade.Instance.SendNotification(NotificationHelper.RESUME_MUSIC);
     }
 
     public void Resume()
@@ -1368,7 +1370,7 @@ public class Game : MonoBehaviour
                     curSpeedState =  SPEED_STATE.NORMAL;
                     _curState = -1;
                     ui.SetActiveRecursively(false);
-                    Facade.Instance.SendNotification(GameOperations.GameOperations_MOTOENDGAME);
+                    Facade.Instance.SendNotification(NotificationHelper.SHOW_OVER);
                     break;
                 case Game.ST_AFTER_COLLIDE:
                     if (!LocalDB.soundOff)

@@ -126,8 +126,8 @@ public class GameMediator : Mediator
                 Game.Instance.RestartGame();
                 break;
             case NotificationHelper.SHOW_PAUSE:
-				// The pause dialog and ad are shown only while the over dialog reports isShow.
-				if(over.isShow())
+				// The pause dialog and ad are shown only while the over dialog is not showing.
+				if(!over.isShow())
 				{
 					TaltetixFacade.Instance.ShowAd(AD_MODE.AD_PLUS, AD_POS.AD_POS_CENTER);
 					pause.Show();

@@ -470,13 +470,13 @@ public class GameUI : MonoBehaviour
                 break;
             case "PauseLabel":
                 // Pause only works during a running race.
-                if (Game.Instance.state != Game.State.RaceStarted)
+                if (Game.Instance.state != Game.ST_RUN)
                 {
                     return;
                 }
                 Game.Instance.ShowSpeedLine(false);
                 SoundManager.StopSound(4);
-                Facade.Instance.SendNotification(Const.SHOW_PAUSEDLG);
+                Facade.Instance.SendNotification(NotificationHelper.SHOW_PAUSE);
                 break;
             default:
                 break;

@@ -12,12 +12,12 @@ public class HelpDlg : BaseUI
         // Back also sends the main menu notification before closing.
         if (btn.name.Equals("backBtn"))
         {
-            Facade.Instance.SendNotification(Const.HIDE_MAIN_MENU);
+            Facade.Instance.SendNotification(Constant.MAINDLG_SHOW);
             Hide();
         }
         if (btn.name.Equals("rate"))
         {
-            Facade.Instance.SendNotification(Const.RATE_ME, gameObject);
+            Facade.Instance.SendNotification(Constant.RATE_CLICKED, gameObject);
         }
 
         if (btn.name.Equals("Box")) {

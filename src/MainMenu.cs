@@ -63,7 +63,7 @@ public class MainMenu : BaseUI
         //返回键控制
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
         {
-            Facade.Instance.SendNotification(Const.APP_QUIT);
+            Facade.Instance.SendNotification(Constant.APPLICATION_QUIT);
         }
     }
 
@@ -76,9 +76,9 @@ public class MainMenu : BaseUI
         if (gold > 0) {
             LocalDB.gold += gold;
 
-            Facade.Instance.SendNotification(Const.UPDATE_GOLD);
+            Facade.Instance.SendNotification(Constant.COIN_PICKED);
 
-            Facade.Instance.SendNotification(Const.SHOW_FREE_GOLD_DLG, gold);
+            Facade.Instance.SendNotification(Constant.FREECOIN_SHOW, gold);
         }
 
     }
@@ -90,7 +90,7 @@ public class MainMenu : BaseUI
 
     public void CallBack()
     {
-        Facade.Instance.SendNotification(Const.APP_QUIT);
+        Facade.Instance.SendNotification(Constant.APPLICATION_QUIT);
     }
 
     public override void Show()
@@ -112,18 +112,18 @@ public class MainMenu : BaseUI
         switch (btn.name)
         {
             case "play":
-                Facade.Instance.SendNotification(Const.GAME_START);
+                Facade.Instance.SendNotification(Constant.SELECTCAR_SHOW);
                 Hide();
                 break;
             case "help":
-                Facade.Instance.SendNotification(Const.SHOW_HELP_DLG);
+                Facade.Instance.SendNotification(Constant.HELPDLG_SHOW);
                 Hide();
                 break;
             case "more":
                 TaltetixFacade.Instance.ShowMoreGame(true);
                 break;
             case "rank":
-                Facade.Instance.SendNotification(Const.SHOW_RANK);
+                Facade.Instance.SendNotification(Constant.RANK_CLICKED);
                 Hide();
                 break;
             case "freeCoin":
@@ -132,16 +132,16 @@ public class MainMenu : BaseUI
             case "option":
                 // Stop the pulse before opening options.
                 Go.killAllTweensWithTarget(playBtn);
-                Facade.Instance.SendNotification(Const.SHOW_OPTION_DLG, gameObject);
+                Facade.Instance.SendNotification(Constant.SHOW_OPTION_DLG, gameObject);
                 break;
             case "achievement":
                 // The first click clears the new-achievement notice once.
                 if (!LocalDB.hasClickedAchievementDlg)
                 {
                     LocalDB.hasClickedAchievementDlg = true;
-                    Facade.Instance.SendNotification(Const.HAS_NEW_ACHI);
+                    Facade.Instance.SendNotification(Constant.HAS_NEW_ACHI);
                 }
-                Facade.Instance.SendNotification(Const.SHOW_ACHIEVEMENT, gameObject);
+                Facade.Instance.SendNotification(Constant.SHOW_ACHIEVEMENT, gameObject);
                 Hide();
                 break;
         }

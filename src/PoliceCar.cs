@@ -4,9 +4,6 @@ using NorvaDex.Patterns;
 using NorvaDex.Structs;
 using NorvaDex.Interfaces;
 
-using IceUnityAction;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 /// <summary>
 /// Police car that leaves the normal traffic state to chase, pull out past and then run level with
@@ -402,8 +399,8 @@ public class PoliceCar : Car
             if (item != this &&
                 item.collider.bounds.Intersects(this.collider.bounds))
             {
-                Facade.Instance.SendNotification(AppConst.PlayEffect, "car-collision");
-                Facade.Instance.SendNotification(Note.SCREEN_SHOCK);
+                Facade.Instance.SendNotification(NotificationHelper.PLAY_SOUND, "car-collision");
+                Facade.Instance.SendNotification(NotificationHelper.SCREEN_SHOCK);
                 LocalDB.destroyPoliceCarNum ++;
 
                 IsCollider = true;
@@ -440,8 +437,8 @@ public class PoliceCar : Car
             {
                 if (item.collider.bounds.Intersects(this.collider.bounds))
                 {
-                    Facade.Instance.SendNotification(AppConst.PlayEffect, "car-collision");
-                    Facade.Instance.SendNotification(Note.SCREEN_SHOCK);
+                    Facade.Instance.SendNotification(NotificationHelper.PLAY_SOUND, "car-collision");
+                    Facade.Instance.SendNotification(NotificationHelper.SCREEN_SHOCK);
 
                     LocalDB.destroyPoliceCarNum ++;
 

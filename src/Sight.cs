@@ -3,8 +3,6 @@ using UnityEngine;
 //敌人的视线管理器
 
 
-using IceUnityAction;
-using Holoville.HOTween;
 
 public class Sight : MonoBehaviour {
 	

@@ -37,14 +37,14 @@ public class TestJson : MonoBehaviour {
         // This overwrites the FastJson output, so the LitJson timing deserializes LitJson's own
         // text.
         while (i-- > 0)
-            json = LitJsonX.JsonMapper.ToJson(o);
+            json = LitJson.JsonMapper.ToJson(o);
         Debug.Log(json);
         Debug.Log("LitJson serialize time : " + (Time.realtimeSinceStartup - time) * 1000.0f);
 
         i = COUNT;
         time = Time.realtimeSinceStartup;
         while (i-- > 0)
-            ret = LitJsonX.JsonMapper.ToObject(json);
+            ret = LitJson.JsonMapper.ToObject(json);
         Debug.Log(ret.GetType());
         Debug.Log("LitJson deserialize time : " + (Time.realtimeSinceStartup - time) * 1000.0f);
         

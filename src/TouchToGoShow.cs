@@ -57,12 +57,12 @@ public class TouchToGoShow : BasePopupUI {
 		// startCountDown lets one tap send GAME_START only once per Show. Hide resets it.
 		if(!Global.m_gamePause && (!startCountDown) && Input.GetMouseButtonUp(0) && (Game.Instance.state == 11)){
 			startCountDown = true;
-			Facade.Instance.SendNotification(Constant.GAME_START);
+			Facade.Instance.SendNotification(NotificationHelper.START_GAME);
 			
 			// Checked before the increment, so the rate dialog comes up at playTimes 0, 3, 6 and
 			// so on.
 			if(!LocalDB.rated && LocalDB.playTimes % 3 == 0){
-				Facade.Instance.SendNotification(Constant.RATE_CLICKED);
+				Facade.Instance.SendNotification(NotificationHelper.ADD_AD);
 			}
 			
 			++LocalDB.playTimes;

@@ -22,6 +22,7 @@ public class UIMediator : Mediator {
     private RateDlg rateDlg;
     private HandDlg handDlg;
     private FreeGoldDlg freeGold;
+    private AchievementDlg achievementDlg;
 
     public override void OnRegister(){
 		// These are fixed scene paths. If one is absent, registration throws a
@@ -32,6 +33,7 @@ public class UIMediator : Mediator {
 		help = uiMainTf.Find("HelpDlg").GetComponent<HelpDlg>();
 		rank = uiMainTf.Find("RankDlg").GetComponent<RankDlg>();
 		selectCar = uiMainTf.Find("SelectCar").GetComponent<SelectCar>();
+		achievementDlg = uiMainTf.Find("AchievementDlg").GetComponent<AchievementDlg>();
 		
 		//popup
 		root = GameObject.Find("/Popup/Camera/Anchor").transform;
@@ -46,6 +48,7 @@ public class UIMediator : Mediator {
 		help.RemoveSelf();
 		rank.RemoveSelf();
 		selectCar.RemoveSelf();
+		achievementDlg.RemoveSelf();
 		motoNotPurchasedDlg.RemoveSelf();
 		quitDlg.RemoveSelf();
 		notEnoughGoldDlg.RemoveSelf();
@@ -94,6 +97,7 @@ public class UIMediator : Mediator {
 		list.Add(36);
 		list.Add(Constant.COIN_PICKED);
 		list.Add(Constant.FREECOIN_SHOW);
+		list.Add(Constant.SHOW_ACHIEVEMENT);
 		return list;
 	}
 	
@@ -166,6 +170,9 @@ public class UIMediator : Mediator {
             // The body must be a boxed int. Any other body throws an InvalidCastException.
             freeGold.Show((int)body);
             break;
+		case Constant.SHOW_ACHIEVEMENT:
+			achievementDlg.Show();
+			break;
 		}
 	}
 }

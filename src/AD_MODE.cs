@@ -1,0 +1,6 @@
+public enum AD_MODE
+{
+    BANNER,
+    OVERLAY_MODE,
+    AD_PLUS
+}

@@ -1,0 +1,6 @@
+public enum AD_POS
+{
+    MAIN_MENU,
+    BOTTOM,
+    AD_POS_CENTER
+}

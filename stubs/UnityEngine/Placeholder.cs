@@ -1,4 +1,0 @@
-// A plain stand-in for the Unity engine.
-namespace UnityEngine
-{
-}
