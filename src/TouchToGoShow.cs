@@ -58,6 +58,7 @@ public class TouchToGoShow : BasePopupUI {
 		if(!Global.m_gamePause && (!startCountDown) && Input.GetMouseButtonUp(0) && (Game.Instance.state == 11)){
 			startCountDown = true;
 			Facade.Instance.SendNotification(NotificationHelper.START_GAME);
+			Hide();
 			
 			// Checked before the increment, so the rate dialog comes up at playTimes 0, 3, 6 and
 			// so on.
@@ -66,8 +67,6 @@ public class TouchToGoShow : BasePopupUI {
 			}
 			
 			++LocalDB.playTimes;
-			
-			Hide();
 		}
 	}
 }

@@ -18,7 +18,8 @@ public class AudioSource : Behaviour
     public bool loop;
     public AudioRolloffMode rolloffMode;
     public bool isPlaying { get; private set; }
-    public void Play(ulong delay = 0) => isPlaying = true;
+    // The delay is in samples; a source plays during it. Without a clip it plays nothing.
+    public void Play(ulong delay = 0) => isPlaying = clip != null;
     public void Stop() => isPlaying = false;
     public void Pause() => isPlaying = false;
 }

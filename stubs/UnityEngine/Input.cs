@@ -31,7 +31,6 @@ public static class Input
 
 public struct Touch
 {
-    public int fingerId;
     public Vector2 position;
     public TouchPhase phase;
 }

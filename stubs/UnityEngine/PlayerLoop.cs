@@ -44,11 +44,7 @@ public static class PlayerLoop
     // One frame: pending scene switch, Starts, FixedUpdate, Update, due Invokes, OnGUI, end-of-frame destroys.
     public static void RunFrame()
     {
-        if (pending != null && (loading == null || (loading.progress += 0.25f) >= 1))
-        {
-            if (loading != null) loading.isDone = true;
-            Switch(pending);
-        }
+        if (pending != null && (loading == null || (loading.progress += 0.25f) >= 1)) Switch(pending);
         for (bool again = true; again;)
         {
             again = false;
@@ -139,5 +135,4 @@ public static class Time
 public class AsyncOperation
 {
     public float progress { get; internal set; }
-    public bool isDone { get; internal set; }
 }

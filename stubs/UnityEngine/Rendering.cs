@@ -52,18 +52,17 @@ public class MeshRenderer : Renderer
 public class LineRenderer : Renderer
 {
     Vector3[] positions = new Vector3[0];
-    public float startWidth, endWidth;
+    float startWidth, endWidth;
     public bool useWorldSpace = true;
     public void SetVertexCount(int count) => Array.Resize(ref positions, count);
     public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
     public void SetPosition(int index, Vector3 position) => positions[index] = position;
-    public Vector3 GetPosition(int index) => positions[index];
 }
 
 public class ParticleEmitter : Component
 {
     public bool emit = true;
-    public int particleCount { get; private set; }
+    int particleCount;
     public void Emit() => particleCount++;
     public void ClearParticles() => particleCount = 0;
 }
