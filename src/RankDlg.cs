@@ -37,6 +37,9 @@ public class RankDlg : BaseUI
                 row.Find("Name").GetComponent<UILabel>().text = rankList[i].data;
                 row.Find("Score").GetComponent<UILabel>().text = ((int)rankList[i].score).ToString();
             }
+        }, (string error) =>
+        {
+            Debug.LogError("Can't read the rank: " + error);
         });
     }
 
