@@ -8,7 +8,7 @@ public class GoTween : AbstractGoTween
 {
 	const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 	internal readonly object target;
-	readonly List<(string name, Func<object, Func<float, object>> from)> props;
+	readonly List<(string name, Func<Func<object>, Func<float, object>> from)> props;
 	readonly List<Action<float>> setters = new List<Action<float>>();
 
 	internal GoTween(object target, float duration, GoTweenConfig config) : base(duration, config)
@@ -28,7 +28,7 @@ public class GoTween : AbstractGoTween
 		{
 			PropertyInfo pi = target.GetType().GetProperty(p.name, Members);
 			FieldInfo fi = pi == null ? target.GetType().GetField(p.name, Members) : null;
-			Func<float, object> at = p.from(pi != null ? pi.GetValue(target) : fi.GetValue(target));
+			Func<float, object> at = p.from(() => pi != null ? pi.GetValue(target) : fi.GetValue(target));
 			if (pi != null) setters.Add(t => pi.SetValue(target, at(t)));
 			else setters.Add(t => fi.SetValue(target, at(t)));
 		}

@@ -3,17 +3,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Builder of a tween. Each property gives, from the member's value at the start, its value at eased time t.
+// Builder of a tween. Each property gives, from a reader of the member's value, its value at eased time t.
 public class GoTweenConfig
 {
-	internal readonly List<(string name, Func<object, Func<float, object>> from)> props = new List<(string, Func<object, Func<float, object>>)>();
+	internal readonly List<(string name, Func<Func<object>, Func<float, object>> from)> props = new List<(string, Func<Func<object>, Func<float, object>>)>();
 	internal float delay;
 	internal int iterations = 1;
 	internal GoLoopType loopType;
 	internal GoEaseType easeType;
 	internal Action<AbstractGoTween> startHandler, completeHandler;
 
-	GoTweenConfig add(string name, Func<object, Func<float, object>> from)
+	GoTweenConfig add(string name, Func<Func<object>, Func<float, object>> from)
 	{
 		props.Add((name, from));
 		return this;
@@ -52,24 +52,33 @@ public class GoTweenConfig
 
 	public GoTweenConfig vector3Prop(string name, Vector3 end, bool isRelative = false)
 	{
-		return add(name, s => lerp((Vector3)s, isRelative ? (Vector3)s + end : end));
+		return add(name, get =>
+		{
+			Vector3 a = (Vector3)get();
+			return lerp(a, isRelative ? a + end : end);
+		});
 	}
 
 	public GoTweenConfig vector3YProp(string name, float end, bool isRelative = false)
 	{
-		return add(name, s =>
+		// Only y moves: x and z are read again each frame, so whatever else moves the member goes on.
+		return add(name, get =>
 		{
-			Vector3 a = (Vector3)s, b = a;
-			b.y = isRelative ? a.y + end : end;
-			return lerp(a, b);
+			float a = ((Vector3)get()).y, b = isRelative ? a + end : end;
+			return t =>
+			{
+				Vector3 v = (Vector3)get();
+				v.y = a + (b - a) * t;
+				return v;
+			};
 		});
 	}
 
 	public GoTweenConfig floatProp(string name, float end, bool isRelative = false)
 	{
-		return add(name, s =>
+		return add(name, get =>
 		{
-			float a = (float)s, b = isRelative ? a + end : end;
+			float a = (float)get(), b = isRelative ? a + end : end;
 			return t => a + (b - a) * t;
 		});
 	}
@@ -77,10 +86,14 @@ public class GoTweenConfig
 	// Each frame the chosen vectors sit at a random offset within +-magnitude that fades out by the end.
 	public GoTweenConfig shake(Vector3 magnitude, GoShakeType type)
 	{
-		Func<object, Func<float, object>> from = s => t => (Vector3)s + new Vector3(
-			UnityEngine.Random.Range(-magnitude.x, magnitude.x),
-			UnityEngine.Random.Range(-magnitude.y, magnitude.y),
-			UnityEngine.Random.Range(-magnitude.z, magnitude.z)) * (1 - t);
+		Func<Func<object>, Func<float, object>> from = get =>
+		{
+			Vector3 a = (Vector3)get();
+			return t => a + new Vector3(
+				UnityEngine.Random.Range(-magnitude.x, magnitude.x),
+				UnityEngine.Random.Range(-magnitude.y, magnitude.y),
+				UnityEngine.Random.Range(-magnitude.z, magnitude.z)) * (1 - t);
+		};
 		if ((type & GoShakeType.Position) != 0) add("localPosition", from);
 		if ((type & GoShakeType.Scale) != 0) add("localScale", from);
 		if ((type & GoShakeType.Eulers) != 0) add("localEulerAngles", from);

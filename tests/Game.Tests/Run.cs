@@ -3,12 +3,20 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 
 // Runs the game as its user does: the player in a process of its own, with its own PlayerPrefs file,
 // commands on standard input; what it printed comes back.
 static class Run
 {
     static readonly string Dir = AppContext.BaseDirectory;
+
+    // The tests that run the game in this process keep their PlayerPrefs in a file of their own too.
+    [ModuleInitializer]
+    internal static void OwnPrefs()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS", NewPrefs());
+    }
 
     public static string NewPrefs()
     {

@@ -1,0 +1,97 @@
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Jobs 4, 5, 6 and 7 (DESIGN 8): the race scene and what it leaves behind. Placements are random, so the
+// commands only rely on the river's shape: lanes at x = -4, 0, 4 (coins and boats lie in them), banks at +-5.5.
+public class RaceTests
+{
+    // Tilts the boat from the middle lane to x = 2, between two lanes: nothing there to hit for the first 20 s.
+    const string Between = "tilt -0.5;frames 5;tilt 0;";
+
+    // One race from the menu and back: weave across all three lanes for 15 s (more coins than boats run
+    // into), then into the bank if still afloat, look at the results, home.
+    static readonly string Weave = Screens.Race + "click Later;tilt -1;frames 8;"
+        + string.Concat(Enumerable.Repeat("tilt 1;frames 17;tilt -1;frames 17;", 17)) + "tilt 1;frames 40;look;tilt 0;click Home;frames 10;";
+
+    // Enough races that at least one picks up a coin: a race misses all coins about one time in three.
+    static string Races(int n) => string.Concat(Enumerable.Repeat(Weave, n));
+
+    static string Gauges(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("label GameUI/")));
+
+    [Fact]
+    public void RaceStartsOnTouchSteersSpeedsBrakesCrashesAndCoinsRaiseGold()
+    {
+        string[] s = Screens.Looks(Run.NewPrefs(), "click play;frames 30;click Play;look;frames 130;look;tap;click Later;frames 20;where MyMoto;look;"
+            + Between + "frames 40;where MyMoto;hold on;frames 60;look;hold off;click GameUI/BtnBrake;look;frames 210;look;"
+            + "tilt 1;frames 40;look;tilt 0;click Home;frames 10;" + Races(15) + "click play;look");
+        Assert.Contains("dialog Loading", s[0]);
+        Assert.Contains("dialog TouchToGo\n  label Hint: Touch to go\n", s[1]);
+        Assert.DoesNotContain("TouchToGo", s[2]);
+        Assert.Contains("image GameUI/Life/Life1", s[2]);
+        string[] x = Regex.Matches(string.Concat(s), @"MyMoto at \((-?[\d.]+),").Select(m => m.Groups[1].Value).ToArray();
+        Assert.Equal("0.0", x[0]);
+        Assert.InRange(float.Parse(x[1], CultureInfo.InvariantCulture), 1.5f, 2.5f);
+        Assert.True(Screens.Num(s[3], "GameUI/SpeedMeter/SpeedNum") > Screens.Num(s[2], "GameUI/SpeedMeter/SpeedNum"));
+        Assert.True(Screens.Num(s[3], "GameUI/Nums/Distance") > Screens.Num(s[2], "GameUI/Nums/Distance"));
+        Assert.DoesNotContain("BtnBrake", s[4]);
+        Assert.Contains("button GameUI/BtnBrake", s[5]);
+        Assert.Contains("dialog DlgOver", s[6]);
+        Assert.DoesNotContain("Life1", s[6]);
+        Assert.True(Screens.Num(s[22], "TotalCoin/CoinNum") > 0);
+    }
+
+    [Fact]
+    public void PauseStopsTheRaceResumesAndGoesHome()
+    {
+        string[] s = Screens.Looks(Run.NewPrefs(), Screens.Race + "click Later;" + Between + "frames 40;key Escape;look;where MyMoto;frames 80;look;"
+            + "where MyMoto;click Resume;frames 40;look;click GameUI/PauseLabel;look;click Home;frames 10;look");
+        Assert.Contains("dialog DlgPause\n  button Resume\n  button Restart\n  button Home\n", s[0]);
+        Assert.DoesNotContain("PauseLabel", s[0]);
+        Assert.Equal(Gauges(s[0]), Gauges(s[1]));
+        string[] at = Regex.Matches(string.Concat(s), "MyMoto at .*").Select(m => m.Value).ToArray();
+        Assert.Equal(at[0], at[1]);
+        Assert.DoesNotContain("DlgPause", s[2]);
+        Assert.Contains("button GameUI/PauseLabel", s[2]);
+        Assert.NotEqual(Screens.Label(s[1], "GameUI/Nums/Time"), Screens.Label(s[2], "GameUI/Nums/Time"));
+        Assert.Contains("dialog DlgPause", s[3]);
+        Assert.Contains("dialog MainDlg", s[4]);
+        Assert.DoesNotContain("GameUI", s[4]);
+    }
+
+    [Fact]
+    public void GameOverShowsResultsUploadsAndKeepsTheGold()
+    {
+        using (RankServer rank = new RankServer())
+        {
+            string prefs = Run.NewPrefs();
+            string[] s = Screens.Looks(prefs, Races(15) + "look;click rank;frames 5;look;click backBtn;click play;look", rank.Url);
+            Assert.All(s.Take(15), r => Assert.Matches(@"dialog DlgOver\n  label Score: \d+\n  label Distance: \d+\n  label Time: \d\d:\d\d:\d\d\n", r));
+            Assert.Contains("dialog MainDlg", s[15]);
+            Assert.Equal(s.Take(15).Max(r => Screens.Num(r, "Score")).ToString(), Screens.Label(s[16], "Row0/Score"));
+            int gold = Screens.Num(s[17], "TotalCoin/CoinNum");
+            Assert.True(gold > 0);
+            Assert.Equal(gold, Screens.Num(Screens.Looks(prefs, "click play;look")[0], "TotalCoin/CoinNum"));
+        }
+    }
+
+    [Fact]
+    public void RankListsTheBestUploadedScoreWithTheName()
+    {
+        using (RankServer rank = new RankServer())
+        {
+            // A long race, then a short one; this machine is one member, so its best score is its row.
+            string[] s = Screens.Looks(Run.NewPrefs(), Screens.Race + "click Later;" + Between + "frames 200;tilt 1;frames 40;look;tilt 0;click Home;frames 10;"
+                + Screens.Race + "tilt -1;frames 40;look;tilt 0;click Home;frames 10;click rank;frames 5;look;click backBtn;look", rank.Url);
+            int first = Screens.Num(s[0], "Score"), second = Screens.Num(s[1], "Score");
+            Assert.True(first > second);
+            Assert.Equal("1", Screens.Label(s[2], "Row0/Rank"));
+            Assert.Equal("player", Screens.Label(s[2], "Row0/Name"));
+            Assert.Equal(first.ToString(), Screens.Label(s[2], "Row0/Score"));
+            Assert.DoesNotContain("Row1", s[2]);
+            Assert.Contains("dialog MainDlg", s[3]);
+            Assert.DoesNotContain("RankDlg", s[3]);
+        }
+    }
+}
