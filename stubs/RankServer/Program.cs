@@ -14,11 +14,12 @@ using System.Web;
 
 static class Program
 {
-	// "app|tag|level" -> member -> best score. A member is the client's v as sent,
+	// "app|tag|level" -> every score set, with its member, so a player's races each have a row and their
+	// best is among them. A member is the client's v as sent,
 	// "country$base64(data)$uid": the client decodes the middle part itself when it reads a board.
-	static readonly Dictionary<string, Dictionary<string, double>> Boards = new Dictionary<string, Dictionary<string, double>>();
+	static readonly Dictionary<string, List<KeyValuePair<string, double>>> Boards = new Dictionary<string, List<KeyValuePair<string, double>>>();
 	// The same, for scores set this week only; the key also holds the week's start.
-	static readonly Dictionary<string, Dictionary<string, double>> WeekBoards = new Dictionary<string, Dictionary<string, double>>();
+	static readonly Dictionary<string, List<KeyValuePair<string, double>>> WeekBoards = new Dictionary<string, List<KeyValuePair<string, double>>>();
 	// app -> tags that scores were set under.
 	static readonly Dictionary<string, SortedSet<string>> Tags = new Dictionary<string, SortedSet<string>>();
 	// Plain JSON text: Base64's '+' and '/' stay as they are.
@@ -57,8 +58,8 @@ static class Program
 		{
 			case "set":
 				double score = double.Parse(form["s"], CultureInfo.InvariantCulture);
-				Keep(Board(Boards, key), form["v"], score);
-				Keep(Board(WeekBoards, weekKey), form["v"], score);
+				Board(Boards, key).Add(new KeyValuePair<string, double>(form["v"], score));
+				Board(WeekBoards, weekKey).Add(new KeyValuePair<string, double>(form["v"], score));
 				if (!Tags.ContainsKey(app)) Tags[app] = new SortedSet<string>(StringComparer.Ordinal);
 				Tags[app].Add(form["tag"]);
 				contentType = "text/plain";
@@ -67,6 +68,7 @@ static class Program
 				if (form["v"] != null)
 				{
 					contentType = "text/plain";
+					// The rank of the member's best score.
 					return Ranked(Board(Boards, key)).FindIndex(p => p.Key == form["v"]).ToString(CultureInfo.InvariantCulture);
 				}
 				return Range(Board(Boards, key), form);
@@ -87,26 +89,22 @@ static class Program
 		}
 	}
 
-	static Dictionary<string, double> Board(Dictionary<string, Dictionary<string, double>> boards, string key)
+	static List<KeyValuePair<string, double>> Board(Dictionary<string, List<KeyValuePair<string, double>>> boards, string key)
 	{
-		if (!boards.ContainsKey(key)) boards[key] = new Dictionary<string, double>();
+		if (!boards.ContainsKey(key)) boards[key] = new List<KeyValuePair<string, double>>();
 		return boards[key];
 	}
 
-	static void Keep(Dictionary<string, double> board, string member, double score)
-	{
-		if (!board.ContainsKey(member) || board[member] < score) board[member] = score;
-	}
 
 	// Best first; equal scores in member order, so a board always reads the same.
-	static List<KeyValuePair<string, double>> Ranked(Dictionary<string, double> board)
+	static List<KeyValuePair<string, double>> Ranked(List<KeyValuePair<string, double>> board)
 	{
 		return board.OrderByDescending(p => p.Value).ThenBy(p => p.Key, StringComparer.Ordinal).ToList();
 	}
 
 	// Ranks s to e (0 = best; e = -1: to the end) as the flat list [member, score, ...],
 	// each score a string, as the client's parseData documents.
-	static string Range(Dictionary<string, double> board, NameValueCollection form)
+	static string Range(List<KeyValuePair<string, double>> board, NameValueCollection form)
 	{
 		List<KeyValuePair<string, double>> ranked = Ranked(board);
 		int start = int.Parse(form["s"], CultureInfo.InvariantCulture);

@@ -77,11 +77,11 @@ public class RaceTests
     }
 
     [Fact]
-    public void RankListsTheBestUploadedScoreWithTheName()
+    public void RankListsTheUploadedScoresBestFirstWithTheName()
     {
         using (RankServer rank = new RankServer())
         {
-            // A long race, then a short one; this machine is one member, so its best score is its row.
+            // A long race, then a short one: both are listed, the long one first.
             string[] s = Screens.Looks(Run.NewPrefs(), Screens.Race + "click Later;" + Between + "frames 200;tilt 1;frames 40;look;tilt 0;click Home;frames 10;"
                 + Screens.Race + "tilt -1;frames 40;look;tilt 0;click Home;frames 10;click rank;frames 5;look;click backBtn;look", rank.Url);
             int first = Screens.Num(s[0], "Score"), second = Screens.Num(s[1], "Score");
@@ -89,7 +89,10 @@ public class RaceTests
             Assert.Equal("1", Screens.Label(s[2], "Row0/Rank"));
             Assert.Equal("player", Screens.Label(s[2], "Row0/Name"));
             Assert.Equal(first.ToString(), Screens.Label(s[2], "Row0/Score"));
-            Assert.DoesNotContain("Row1", s[2]);
+            Assert.Equal("2", Screens.Label(s[2], "Row1/Rank"));
+            Assert.Equal("player", Screens.Label(s[2], "Row1/Name"));
+            Assert.Equal(second.ToString(), Screens.Label(s[2], "Row1/Score"));
+            Assert.DoesNotContain("Row2", s[2]);
             Assert.Contains("dialog MainDlg", s[3]);
             Assert.DoesNotContain("RankDlg", s[3]);
         }
