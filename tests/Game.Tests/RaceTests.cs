@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 // Jobs 4, 5, 6 and 7 (DESIGN 8): the race scene and what it leaves behind. Placements are random, so the
@@ -21,11 +22,11 @@ public class RaceTests
     static string Gauges(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("label GameUI/")));
 
     [Fact]
-    public void RaceStartsOnTouchSteersSpeedsBrakesCrashesAndCoinsRaiseGold()
+    public void RaceStartsOnTouchSteersSpeedsBrakesAndCrashes()
     {
         string[] s = Screens.Looks(Run.NewPrefs(), "click play;frames 30;click Play;look;frames 130;look;tap;click Later;frames 20;where MyMoto;look;"
             + Between + "frames 40;where MyMoto;hold on;frames 60;look;hold off;click GameUI/BtnBrake;look;frames 210;look;"
-            + "tilt 1;frames 40;look;tilt 0;click Home;frames 10;" + Races(15) + "click play;look");
+            + "tilt 1;frames 40;look;tilt 0;click Home;frames 10;");
         Assert.Contains("dialog Loading", s[0]);
         Assert.Contains("dialog TouchToGo\n  label Hint: Touch to go\n", s[1]);
         Assert.DoesNotContain("TouchToGo", s[2]);
@@ -39,7 +40,48 @@ public class RaceTests
         Assert.Contains("button GameUI/BtnBrake", s[5]);
         Assert.Contains("dialog DlgOver", s[6]);
         Assert.DoesNotContain("Life1", s[6]);
-        Assert.True(Screens.Num(s[22], "TotalCoin/CoinNum") > 0);
+    }
+
+    // Game.DetectCollisionWithItems / GetCoin: the boat that touches a coin (no magnet) gets 5 gold at once,
+    // the coin leaves the river, and the floating Score/Number shows the coin value (CoinCap), which
+    // GameUI.PlayAddCoinAnimation adds to the gold when its tweens end (0.4 s + 0.2 s delay + 0.4 s).
+    [Fact]
+    public void TouchingACoinRaisesGoldByFiveAndShowsTheCoinValue()
+    {
+        InProcess.Boot();
+        foreach (string c in Screens.Race.Split(';', System.StringSplitOptions.RemoveEmptyEntries)) Player.Run(c);
+        Player.Run("click Later");
+        Player.Run("frames 5");
+        Assert.Equal(Game.ST_RUN, Game.Instance.state);
+        Assert.False(Global.isShowMagnet);
+        // Nothing else on the water, as Game.Reset leaves it: new boats and items come 400+ ahead.
+        Car.ClearActiveCars();
+        GameScene.Instance.ClearRoadItem();
+        Transform boat = Player.Find("MyMoto").transform;
+        Item coin = Item.CreateInstance(Global.ITEM_COIN, new Vector3(boat.position.x, -1.5f, boat.position.z + 15));
+        GameScene.Instance.list_items.Add(coin);
+        GameObject coinObject = coin.transform.gameObject;
+        float coinZ = coinObject.transform.position.z;
+        int gold = LocalDB.gold;
+        Assert.False(coin.HitTest(boat.GetComponent<Collider>().bounds));   // ahead, not yet touched
+
+        int frames = 0;
+        while (coinObject.active && frames++ < 40)
+        {
+            Assert.Equal(gold, LocalDB.gold);
+            Player.Run("frames 1");
+        }
+        Assert.False(coinObject.active, "the boat never picked up the coin");
+        Assert.Equal(gold + 5, LocalDB.gold);
+        Assert.InRange(boat.position.z, coinZ - 10, coinZ);   // picked up by touch, not from afar
+        Assert.DoesNotContain(coin, GameScene.Instance.list_items);
+        int value = Game.Instance.CoinCap;
+        Assert.True(value > 0);
+        Assert.Equal(value.ToString(), Screens.Label(Player.Look(), "Score/Number"));
+
+        Player.Run("frames 44");   // the coin animation ends: its part (CoinCap then) is added once
+        Assert.Equal(gold + 5 + Game.Instance.CoinCap, LocalDB.gold);
+        Assert.DoesNotContain("Score/Number", Player.Look());
     }
 
     [Fact]
