@@ -13,12 +13,10 @@ public class Component : Object
     public GameObject gameObject => go;
     public Transform transform => go.transform;
     public override string name { get => go.name; set => go.name = value; }
-    public string tag { get => go.tag; set => go.tag = value; }
     public Collider collider => GetComponent<Collider>();
     public Renderer renderer => GetComponent<Renderer>();
 
     public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-    public Component GetComponent(Type type) => go.GetComponent(type);
     public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
 
     internal virtual Component Dup(GameObject owner)
