@@ -46,11 +46,6 @@ public abstract class DeObject : IDisposable
         return local ? transform.localPosition.x : transform.position.x;
     }
 
-    public float GetY(bool local)
-    {
-        return local ? transform.localPosition.y : transform.position.y;
-    }
-
     public float GetZ(bool local)
     {
         return local ? transform.localPosition.z : transform.position.z;
@@ -58,50 +53,32 @@ public abstract class DeObject : IDisposable
 
     public void SetX(float x, bool local)
     {
+        Vector3 pos = local ? transform.localPosition : transform.position;
+        pos.x = x;
         if (local)
-        {
-            Vector3 pos = transform.localPosition;
-            pos.x = x;
             transform.localPosition = pos;
-        }
         else
-        {
-            Vector3 pos = transform.position;
-            pos.x = x;
             transform.position = pos;
-        }
     }
 
     public void SetY(float y, bool local)
     {
+        Vector3 pos = local ? transform.localPosition : transform.position;
+        pos.y = y;
         if (local)
-        {
-            Vector3 pos = transform.localPosition;
-            pos.y = y;
             transform.localPosition = pos;
-        }
         else
-        {
-            Vector3 pos = transform.position;
-            pos.y = y;
             transform.position = pos;
-        }
     }
 
     public void SetZ(float z, bool local)
     {
+        Vector3 pos = local ? transform.localPosition : transform.position;
+        pos.z = z;
         if (local)
-        {
-            Vector3 pos = transform.localPosition;
-            pos.z = z;
             transform.localPosition = pos;
-        }
         else
-        {
-            Vector3 pos = transform.position;
-            pos.z = z;
             transform.position = pos;
-        }
     }
 
     public abstract void Dispose();

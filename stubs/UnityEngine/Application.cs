@@ -112,7 +112,7 @@ public static class PlayerPrefs
                 foreach (string[] p in File.ReadAllLines(f).Select(l => l.Split('\t')))
                 {
                     string v = Uri.UnescapeDataString(p[2]);
-                    data[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v) : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : v;
+                    data[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v) : float.Parse(v, CultureInfo.InvariantCulture);
                 }
             return data;
         }
@@ -120,17 +120,8 @@ public static class PlayerPrefs
 
     public static int GetInt(string key, int defaultValue = 0) => Data.GetValueOrDefault(key) is int v ? v : defaultValue;
     public static float GetFloat(string key, float defaultValue = 0) => Data.GetValueOrDefault(key) is float v ? v : defaultValue;
-    public static string GetString(string key, string defaultValue = "") => Data.GetValueOrDefault(key) is string v ? v : defaultValue;
     public static void SetInt(string key, int value) => Set(key, value);
     public static void SetFloat(string key, float value) => Set(key, value);
-    public static void SetString(string key, string value) => Set(key, value);
-    public static bool HasKey(string key) => Data.ContainsKey(key);
-
-    public static void DeleteAll()
-    {
-        Data.Clear();
-        Save();
-    }
 
     static void Set(string key, object value)
     {
@@ -140,7 +131,7 @@ public static class PlayerPrefs
 
     public static void Save()
     {
-        IEnumerable<string> lines = Data.Select(p => (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + Uri.EscapeDataString(p.Key)
+        IEnumerable<string> lines = Data.Select(p => (p.Value is int ? "i" : "f") + "\t" + Uri.EscapeDataString(p.Key)
             + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
         File.WriteAllLines(file, lines);
     }

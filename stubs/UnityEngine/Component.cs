@@ -102,7 +102,6 @@ public class Behaviour : Component
 
 public class MonoBehaviour : Behaviour
 {
-    public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 
     public void InvokeRepeating(string methodName, float time, float repeatRate) =>
         PlayerLoop.invokes.Add(new PlayerLoop.Call { target = this, method = methodName, due = Time.time + time, rate = repeatRate });
