@@ -112,7 +112,7 @@ public static class PlayerPrefs
                 foreach (string[] p in File.ReadAllLines(f).Select(l => l.Split('\t')))
                 {
                     string v = Uri.UnescapeDataString(p[2]);
-                    data[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v) : float.Parse(v, CultureInfo.InvariantCulture);
+                    data[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? (object)int.Parse(v) : float.Parse(v, CultureInfo.InvariantCulture);
                 }
             return data;
         }
