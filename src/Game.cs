@@ -140,7 +140,7 @@ public class Game : MonoBehaviour
     private float skyBoxTimer = 0;
 
     private static float _combosTimer = 0;
-    private static int _combosTimes = -1;
+    private static int _combosTimes = 1;
 
     private static List<bool> hasShowedAchieSignList = new List<bool>();
 
@@ -390,16 +390,15 @@ public class Game : MonoBehaviour
                         UpdateDetectCollisionWithCars();
 						float time = Time.realtimeSinceStartup;
 
-						// Item generation, time and score run every 0.5 s of real time rather than
-						// every frame. UpdateScore still multiplies by this frame's deltaTime, so
-						// distance accrues only one frame's worth per tick.
+						// Item generation and time run every 0.5 s of real time rather than every
+						// frame; distance and score grow by each frame's travel.
 						if (time - updatetime >= 0.5f) {
 
 								scene.GenerateAllItems ();
 								UpdateTime ();
-								UpdateScore ();
 								updatetime = time;
 						} 
+						UpdateScore ();
 				
 						// The boat moves through the rigidbody so collisions are respected. The
 						// camera eases toward the boat on x and locks to it on z.
@@ -646,12 +645,11 @@ public class Game : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Coins always add 5 gold whatever the boat's coin stats are. The item is deactivated rather
-	/// than disposed; the caller relies on this removal from list_items.
+	/// The item is deactivated rather than disposed; the caller relies on this removal from
+	/// list_items.
 	/// </summary>
 	private static void GetCoin(Item item, bool destroyFlag = true)
 	{
-			LocalDB.gold += 5;
 			Effects.Show(101,
 						 item.transform.position,
 						 5);
@@ -1407,8 +1405,7 @@ public class Game : MonoBehaviour
 		get {
             int index = LocalDB.selectCar;
             // Score and coin values add combo bonuses: 50 per combo above 1 for score and 1 per
-            // combo above 1 for coins. With the initial combo count of -1 these bonuses are
-            // negative.
+            // combo above 1 for coins.
             return (Global.CAR_SCORE_RANK[index] + LocalDB.getReinforcedScoreRank(index))
                     * Global.CAR_SCORE_CAP_PER_RANK
                     + Global.CAR_BASE_SCORE_CAP+(CombosTimes-1)*50;

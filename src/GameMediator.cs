@@ -108,9 +108,9 @@ public class GameMediator : Mediator
                 if (soundManager != null)
                 {
                     var soundName = body.ToString();
-                    // soundName is read but not passed on; every PLAY_SOUND plays clip 0 looped on
+                    // soundName is read but not passed on; every PLAY_SOUND plays clip 0 once on
                     // the Sound channel.
-                    soundManager.Play("Sound", 0, true, LocalDB.soundVolume, 1f, AudioRolloffMode.Linear, 0f);
+                    soundManager.Play("Sound", 0, false, LocalDB.soundVolume, 1f, AudioRolloffMode.Linear, 0f);
                 }
                 break;
             case NotificationHelper.RESUME_MUSIC:

@@ -112,14 +112,13 @@ public class Item : DeObject
         if (Global.isShowMagnet && _moveTarget != null)
         {
             Vector3 target = _moveTarget.position;
-            // Within 6 units of the magnet target, the coin is collected: +5 gold, then it is
-            // deactivated and removed from the live list.
+            // Within 6 units of the magnet target, the coin is collected: it is deactivated and
+            // removed from the live list.
             if (Mathf.Abs(target.z - transform.position.z) < 6)
             {
 				if(LocalDB.soundOff == false)
 					SoundManager.PlaySound(6, -1f, false, 0f);
                 _moveTarget = null;
-				LocalDB.gold += 5;
 				Effects.Show(101, transform.position, new object[]{5});
 				SetActiveRecursively(false, true);
 

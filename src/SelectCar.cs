@@ -38,7 +38,8 @@ public class SelectCar : BaseUI {
 	public int ShortGold {get { return shortGold; }}
 	
 	/// <summary>
-	/// Left and Right are ignored while this is true. Only the tween completion handlers clear it.
+	/// Left and Right are ignored while this is true. The tween completion handlers clear it, and so
+	/// does the snap in moveCar that kills an interrupted slide.
 	/// </summary>
 	private bool moving = false; //记录当前是否处于滑动状态
 
@@ -241,8 +242,8 @@ public class SelectCar : BaseUI {
 		
 		//修改position style: current pos => left or right
 		if (curCarIndex >= 0) {
-			// First snap every car to a rest state. Killing tweens stops an interrupted slide and
-			// leaves its completion handlers unrun.
+			// First snap every car to a rest state. Killing tweens stops an interrupted slide
+			// without running its completion handlers, so moving is cleared here.
 			GameObject obj = null;
 			for (int i = carList.Count - 1; i >= 0; --i) {
 				obj = carList [i];
@@ -256,6 +257,7 @@ public class SelectCar : BaseUI {
 					obj.transform.localPosition = carMoveOutPos;
 				}
 			}
+			moving = false;
 
 			//a. different car
 			if (curCarIndex != idx) {

@@ -12,9 +12,8 @@ public sealed class TaltetixInit : MonoBehaviour {
 		NetUtil.checkConnection (null, 3);
 	}
 
-	void OnDestroy()
+	void Start()
 	{
-		// The facade is initialized when this component is destroyed, not at startup.
 		TaltetixFacade.Instance.Init ();
 	}
 }

@@ -1,8 +1,10 @@
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using NorvaDex.Patterns;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 // Jobs 4, 5, 6 and 7 (DESIGN 8): the race scene and what it leaves behind. Placements are random, so the
 // commands only rely on the river's shape: lanes at x = -4, 0, 4 (coins and boats lie in them), banks at +-5.5.
@@ -25,7 +27,7 @@ public class RaceTests
     public void RaceStartsOnTouchSteersSpeedsBrakesAndCrashes()
     {
         string[] s = Screens.Looks(Run.NewPrefs(), "click play;frames 30;click Play;look;frames 130;look;tap;click Later;frames 20;where MyMoto;look;"
-            + Between + "frames 40;where MyMoto;hold on;frames 60;look;hold off;click GameUI/BtnBrake;look;frames 210;look;"
+            + Between + "frames 40;where MyMoto;hold on;frames 60;where MyMoto;look;hold off;click GameUI/BtnBrake;look;frames 210;look;"
             + "tilt 1;frames 40;look;tilt 0;click Home;frames 10;");
         Assert.Contains("dialog Loading", s[0]);
         Assert.Contains("dialog TouchToGo\n  label Hint: Touch to go\n", s[1]);
@@ -35,18 +37,20 @@ public class RaceTests
         Assert.Equal("0.0", x[0]);
         Assert.InRange(float.Parse(x[1], CultureInfo.InvariantCulture), 1.5f, 2.5f);
         Assert.True(Screens.Num(s[3], "GameUI/SpeedMeter/SpeedNum") > Screens.Num(s[2], "GameUI/SpeedMeter/SpeedNum"));
-        Assert.True(Screens.Num(s[3], "GameUI/Nums/Distance") > Screens.Num(s[2], "GameUI/Nums/Distance"));
+        // Distance grows by the boat's travel, each frame's (where runs a frame before the look after it).
+        float[] z = Regex.Matches(string.Concat(s), @"MyMoto at \(.*, (-?[\d.]+)\)").Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+        Assert.InRange(Screens.Num(s[3], "GameUI/Nums/Distance") - Screens.Num(s[2], "GameUI/Nums/Distance"), z[2] - z[0] - 5, z[2] - z[0] + 5);
         Assert.DoesNotContain("BtnBrake", s[4]);
         Assert.Contains("button GameUI/BtnBrake", s[5]);
         Assert.Contains("dialog DlgOver", s[6]);
         Assert.DoesNotContain("Life1", s[6]);
     }
 
-    // Game.DetectCollisionWithItems / GetCoin: the boat that touches a coin (no magnet) gets 5 gold at once,
-    // the coin leaves the river, and the floating Score/Number shows the coin value (CoinCap), which
-    // GameUI.PlayAddCoinAnimation adds to the gold when its tweens end (0.4 s + 0.2 s delay + 0.4 s).
+    // Game.DetectCollisionWithItems / GetCoin: the boat that touches a coin (no magnet) takes it off the river,
+    // and the floating Score/Number shows the coin value (CoinCap, no combo bonus yet), which
+    // GameUI.PlayAddCoinAnimation adds to the gold when its tweens end (0.4 s + 0.2 s delay + 0.4 s), and no more.
     [Fact]
-    public void TouchingACoinRaisesGoldByFiveAndShowsTheCoinValue()
+    public void TouchingACoinRaisesGoldByTheCoinValueShown()
     {
         InProcess.Boot();
         foreach (string c in Screens.Race.Split(';', System.StringSplitOptions.RemoveEmptyEntries)) Player.Run(c);
@@ -72,16 +76,22 @@ public class RaceTests
             Player.Run("frames 1");
         }
         Assert.False(coinObject.active, "the boat never picked up the coin");
-        Assert.Equal(gold + 5, LocalDB.gold);
+        Assert.Equal(gold, LocalDB.gold);
         Assert.InRange(boat.position.z, coinZ - 10, coinZ);   // picked up by touch, not from afar
         Assert.DoesNotContain(coin, GameScene.Instance.list_items);
         int value = Game.Instance.CoinCap;
-        Assert.True(value > 0);
+        Assert.Equal(Global.CAR_COIN_RANK[0] * Global.CAR_COIN_CAP_PER_RANK + Global.CAR_BASE_COIN_CAP, value);
         Assert.Equal(value.ToString(), Screens.Label(Player.Look(), "Score/Number"));
 
-        Player.Run("frames 44");   // the coin animation ends: its part (CoinCap then) is added once
-        Assert.Equal(gold + 5 + Game.Instance.CoinCap, LocalDB.gold);
+        Player.Run("frames 44");   // the coin animation ends: the value shown is added once
+        Assert.Equal(gold + value, LocalDB.gold);
         Assert.DoesNotContain("Score/Number", Player.Look());
+
+        // The police boat's crash sound (PLAY_SOUND, clip 0 of the sound channel) plays once.
+        Facade.Instance.SendNotification(NotificationHelper.PLAY_SOUND, "car-collision");
+        AudioSource crash = Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Single(a => a.clip != null && a.clip.name == Global.GAME_SOUND_NAME[0]);
+        Assert.True(crash.isPlaying);
+        Assert.False(crash.loop);
     }
 
     [Fact]
@@ -124,8 +134,11 @@ public class RaceTests
         using (RankServer rank = new RankServer())
         {
             // A long race, then a short one: both are listed, the long one first.
-            string[] s = Screens.Looks(Run.NewPrefs(), Screens.Race + "click Later;" + Between + "frames 200;tilt 1;frames 40;look;tilt 0;click Home;frames 10;"
-                + Screens.Race + "tilt -1;frames 40;look;tilt 0;click Home;frames 10;click rank;frames 5;look;click backBtn;look", rank.Url);
+            string prefs = Run.NewPrefs();
+            string[] s = Screens.Looks(prefs, Screens.Race + "click Later;" + Between + "frames 200;tilt 1;frames 40;look;tilt 0;click Home;frames 10;"
+                + Screens.Race + "tilt -1;frames 40;look;tilt 0;click Home;frames 10;", rank.Url);
+            // A new start: the rank screen is the first thing opened.
+            s = s.Take(2).Concat(Screens.Looks(prefs, "click rank;frames 5;look;click backBtn;look", rank.Url)).ToArray();
             int first = Screens.Num(s[0], "Score"), second = Screens.Num(s[1], "Score");
             Assert.True(first > second);
             Assert.Equal("1", Screens.Label(s[2], "Row0/Rank"));

@@ -10,7 +10,8 @@ public class SelectCarTests
     public void LeftFromBoat1ShowsBoat5AndRightFromBoat5ShowsBoat1()
     {
         string[] s = Steps.Run(Run.NewPrefs(), "click play;look", "click Left" + Slide + ";where Boat5;where Boat1",
-            "click Right" + Slide + ";where Boat1;where Boat5");
+            "click Right" + Slide + ";where Boat1;where Boat5",
+            "click Right;frames 2;click Back;click play;frames 40;click Right" + Slide);
         AssertBoat1(s[0]);
         // Boat 5: its price, five lives, locked, on show.
         Assert.Contains("  label UnlockCoin/CoinNum: 500000\n", s[1]);
@@ -21,6 +22,8 @@ public class SelectCarTests
         AssertBoat1(s[2]);
         Assert.Matches(@"Boat1 at .*, live\n", s[2]);
         Assert.Matches(@"Boat5 at .*, not live\n", s[2]);
+        // The slide to boat 2 cut short by Back and the snap when the screen opens again: Right still goes on to boat 3.
+        Assert.Contains("  label UnlockCoin/CoinNum: 50000\n", s[3]);
     }
 
     // Boat 1: free, one life.

@@ -40,8 +40,8 @@ public class TimeUtilTests
     }
 
     [Fact]
-    public void AnHourOrMoreWithoutHoursIsEmpty()
+    public void AnHourOrMoreWithoutHoursRunsTheMinutesOn()
     {
-        Assert.Equal("", TimeUtil.FormatSecondToString(3725, false));
+        Assert.Equal("62:05", TimeUtil.FormatSecondToString(3725, false));
     }
 }

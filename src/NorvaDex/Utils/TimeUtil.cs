@@ -57,8 +57,9 @@ namespace NorvaDex.Utils
             int min = seconds / 60;
             int sec = seconds - min * 60;
             string ret = string.Empty;
-            // Under an hour the result is always mm:ss, whatever isShowHour says.
-            if (min < 60)
+            // Under an hour, or without the hour, the result is mm:ss; the minutes then run on past
+            // 59, so 3725 gives "62:05".
+            if (min < 60 || !isShowHour)
                 ret = string.Format("{0}:{1}", min < 10 ? ZERO + min : min.ToString(), sec < 10 ? ZERO + sec : sec.ToString());
             else if(isShowHour)
             {
@@ -68,7 +69,6 @@ namespace NorvaDex.Utils
                 min -= (hour * 60);
                 ret = string.Format("{0}:{1}:{2}", hour, min < 10 ? ZERO + min : min.ToString(), sec < 10 ? ZERO + sec : sec.ToString());
             }
-            // At an hour or more with isShowHour false this returns an empty string.
             return ret;
         }
     }
