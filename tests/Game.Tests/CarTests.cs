@@ -6,7 +6,7 @@ using Xunit;
 public class CarTests
 {
     // A plain NPC boat of type 0 with the placeholder's collider.
-    sealed class Boat : Car
+    internal sealed class Boat : Car
     {
         public Boat(string name, float x, float z, float speed) : base(0, Make(name, x, z, new Vector3(2, 2, 5))) { Speed = speed; }
     }

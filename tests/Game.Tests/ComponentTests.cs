@@ -220,7 +220,8 @@ public class ComponentTests
         Near(new Vector3(0, -100, 0), down.position);
         Near(new Vector3(4, 2, 1), back.localScale);
         Assert.Equal(1, panel.alpha, 0.01f);
-        // The cancel button's click reaches the dialog's OnBtnClick, as its button message is wired.
+        // ConfirmDlg has no OnClick, so the click reaches nothing: OnBtnClick is the cancel button's message, set in
+        // the editor, and the test plays that message's part.
         Player.Run("click cancelBtn");
         dlg.OnBtnClick();
         Assert.False(popup.gameObject.active || t.gameObject.active);

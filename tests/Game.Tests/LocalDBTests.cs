@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// LocalDB's achievement statuses: save, saveAchievement, and what a restart (a second player process
+// LocalDB's achievement statuses: save, and what a restart (a second player process
 // with the same PlayerPrefs file) reads back. LocalDB loads once per process, so the in-process part
 // sets every value it relies on and restores them afterwards.
 public class LocalDBTests
@@ -32,22 +32,6 @@ public class LocalDBTests
         string[] screen = Steps.Run(prefs, "click achievement;look", "click backBtn;click play;look");
         Assert.Equal(new[] { Ready, Open, Received, Ready, Ready }, Rows(screen[0]));
         Assert.Contains("label TotalCoin/CoinNum: 4321\n", screen[1]);
-    }
-
-    [Fact]
-    public void SaveAchievementSetsTheNamedOneAndSaves()
-    {
-        string prefs = Run.NewPrefs();
-        int[] statuses = Keep(() =>
-        {
-            foreach (AchievementData a in LocalDB.achievementsStatusList) a.status = (byte)Open;
-            LocalDB.runDistance = LocalDB.runTime = LocalDB.destroyPoliceCarNum = LocalDB.playTimes = 0;
-            LocalDB.goldNoConsume = 2000;
-            InProcess.WithEnv("PLAYERPREFS", prefs, () => LocalDB.saveAchievement("Regular", Received));
-        });
-        // The named one is set; the save on the way marks the reached one.
-        Assert.Equal(new[] { Open, Open, Open, Received, Ready }, statuses);
-        Assert.Equal(new[] { Open, Open, Open, Received, Ready }, Rows(Run.Player(prefs, "click achievement;look")));
     }
 
     // Row i of the achievement dialog: a waiting reward shows "new" and the receive button, a

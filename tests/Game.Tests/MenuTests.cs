@@ -35,12 +35,15 @@ public class MenuTests
 
         // Rich now; the menu opens on the boat last looked at, still locked.
         File.AppendAllText(prefs, "i\tgold\t30000\n");
-        s = Screens.Looks(prefs, "frames 40;click play;frames 30;look;click Buy;look");
+        s = Screens.Looks(prefs, "frames 40;click play;frames 30;look;click Buy;look;click Right;frames 30;look");
         Assert.Equal("20000", Screens.Label(s[0], "UnlockCoin/CoinNum"));
         Assert.Equal("30000", Screens.Label(s[0], "TotalCoin/CoinNum"));
         Assert.Equal("10000", Screens.Label(s[1], "TotalCoin/CoinNum"));
         Assert.DoesNotContain("Lock", s[1]);
         Assert.DoesNotContain("NotEnoughGoldDlg", s[1]);
+        // Each boat has its own lock bit: boat 3 is still locked.
+        Assert.Equal("50000", Screens.Label(s[2], "UnlockCoin/CoinNum"));
+        Assert.Contains("image Lock\n", s[2]);
 
         s = Screens.Looks(prefs, "click play;frames 30;look");
         Assert.Equal("10000", Screens.Label(s[0], "TotalCoin/CoinNum"));
@@ -97,6 +100,10 @@ public class MenuTests
         Assert.All(s.Take(3), screen => Assert.Contains("label GameUI/Nums/Time", screen));
         Assert.All(s, screen => Assert.DoesNotContain("RateDlg", screen));
         Assert.All(s, screen => Assert.DoesNotContain("dialog TouchToGo", screen));
+
+        // Until rated, it comes at every third race start: the first and the fourth.
+        s = Screens.Looks(Run.NewPrefs(), Screens.Race + "look;click Later;" + again + again + again);
+        Assert.Equal(new[] { true, false, false, true }, s.Take(4).Select(screen => screen.Contains("dialog RateDlg")));
     }
 }
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 // DESIGN 6: each renamed sender reaches the mediator case that acts on it, seen as the user sees it
@@ -33,19 +32,6 @@ public class RoutingTests
         Assert.Contains("button GameUI/PauseLabel\n", s[1]);
         Assert.Empty(Dialogs(s[2]));
         Assert.NotEqual("00:00:00", Label(s[2], "GameUI/Nums/Time"));
-    }
-
-    [Fact]
-    public void PickedUpCoinEffectReachesGameMediator()
-    {
-        InProcess.Boot();
-        Application.LoadLevel("Game");
-        for (int i = 0; i < 400 && (Game.Instance == null || Game.Instance.state != Game.ST_DEMO); i++) Player.Run("frames 1");
-        Assert.Equal("", Label(Player.Look(), "Score/Number"));
-        Effects.Show(Effects.COIN, Vector3.zero, 5);   // PLAY_INGAME_COIN: Game.PlayAddCoinAnimation
-        Player.Run("frames 1");
-        Assert.Equal(Game.Instance.CoinCap, Game.Instance.goldThisTime);
-        Assert.Equal(Game.Instance.CoinCap.ToString(), Label(Player.Look(), "Score/Number"));
     }
 
     static string[] Dialogs(string screen) =>

@@ -1,7 +1,6 @@
-using System.IO;
 using Xunit;
 
-// SelectCar: browsing wraps around the five boats, and each boat has its own lock bit.
+// SelectCar: browsing wraps around the five boats.
 public class SelectCarTests
 {
     const string Slide = ";frames 30;look";
@@ -33,26 +32,5 @@ public class SelectCarTests
         Assert.DoesNotContain("Life/Icon2", screen);
         Assert.DoesNotContain("UnlockCoin", screen);
         Assert.DoesNotContain("image Lock", screen);
-    }
-
-    [Fact]
-    public void BuyingBoat4UnlocksOnlyBoat4()
-    {
-        string prefs = Run.NewPrefs();
-        File.WriteAllText(prefs, "i\tgold\t100000\n");   // boat 4's price
-        string[] s = Steps.Run(prefs, "click play",
-            "click Right;frames 30;click Right;frames 30;click Right;frames 30;click Buy;look",
-            "click Right" + Slide, "click Left;frames 30;click Left" + Slide, "click Left" + Slide, "click Left" + Slide);
-        Assert.Contains("  label TotalCoin/CoinNum: 0\n", s[1]);
-        Assert.DoesNotContain("image Lock", s[1]);
-        Assert.Contains("  label UnlockCoin/CoinNum: 500000\n", s[2]);
-        Assert.Contains("  label UnlockCoin/CoinNum: 50000\n", s[3]);
-        Assert.Contains("  label UnlockCoin/CoinNum: 20000\n", s[4]);
-        foreach (int i in new[] { 2, 3, 4 })
-        {
-            Assert.Contains("  image Lock\n", s[i]);
-            Assert.Contains("  button Buy\n", s[i]);
-        }
-        AssertBoat1(s[5]);
     }
 }

@@ -10,7 +10,11 @@ public class StartTests
         {
             Assert.Contains("  button " + button + "\n", screen);
         }
-        // The second look never runs: the game has quit.
+        // The second look never runs: the game has quit, and through Application.Quit, as the player's loop in
+        // this process shows.
         Assert.Equal(2, screen.Split("dialog MainDlg").Length);
+        InProcess.Boot();
+        Player.Run("key Escape");
+        Assert.True(UnityEngine.PlayerLoop.QuitRequested);
     }
 }

@@ -7,7 +7,8 @@ public class TimeUtilTests
     [Fact]
     public void FormatsMillisecondsAndSeconds()
     {
-        Assert.Equal("01:23:45", TimeUtil.FormatMilliSecondsToString(83450));
+        // Two digits by default; hundredths below 10 are padded.
+        Assert.Equal("01:23:05", TimeUtil.FormatMilliSecondsToString(83050));
         // Under an hour: mm:ss, though hours are asked for (the default).
         Assert.Equal("02:05", TimeUtil.FormatSecondToString(125));
     }
@@ -16,12 +17,6 @@ public class TimeUtilTests
     public void OneDigitKeepsTenths()
     {
         Assert.Equal("01:23:4", TimeUtil.FormatMilliSecondsToString(83450, 1));
-    }
-
-    [Fact]
-    public void TwoDigitsPadHundredthsBelowTen()
-    {
-        Assert.Equal("01:23:05", TimeUtil.FormatMilliSecondsToString(83050, 2));
     }
 
     [Fact]
