@@ -12,9 +12,9 @@ public abstract class BasePopupUI : BaseUI
 	private static UIPanel root;
 	
 	/// <summary>
-	/// Static, so every popup uses the Background found by whichever popup looks first.
+	/// The Background beside this popup, under the same parent.
 	/// </summary>
-	private static GameObject _back = null;
+	private GameObject _back = null;
 	
 	public override void Show()
 	{

@@ -360,7 +360,7 @@ public abstract class Car : DeObject
                 float disZ = item.GetZ(false) - GetZ(false);
 
                 UnityEngine.Vector3 carsize = transform.collider.bounds.size;
-                float carWidth = carsize.y;
+                float carWidth = carsize.x;
                 float carHight = carsize.z;
 
 
@@ -382,7 +382,7 @@ public abstract class Car : DeObject
 
                             return true;
                         }
-                        else if (UnityEngine.Random.Range(-1, 1) > 0)
+                        else if (UnityEngine.Random.Range(0f, 1f) < 0.5f)
                         {
                             turnIdx = 2;
                             state = ST_TURN_RIGHT;
@@ -417,7 +417,7 @@ public abstract class Car : DeObject
 
                                 return true;
                             }
-                            else if (UnityEngine.Random.Range(-1, 1) > 0)
+                            else if (UnityEngine.Random.Range(0f, 1f) < 0.5f)
                             {
                                 turnIdx = 2;
                                 state = ST_TURN_RIGHT;
@@ -450,7 +450,7 @@ public abstract class Car : DeObject
 
                                 return true;
                             }
-                            else if (UnityEngine.Random.Range(-1, 1) > 0)
+                            else if (UnityEngine.Random.Range(0f, 1f) < 0.5f)
                             {
                                 turnIdx = 2;
                                 state = ST_TURN_RIGHT;
@@ -661,6 +661,7 @@ public abstract class Car : DeObject
                 {
                     #region add：不仅要回收，针对"车被撞毁但未被销毁"这种情况，还要Dispose
                     car.Dispose();
+                    activeCars.RemoveAt(i);
                     #endregion
                 }
             }

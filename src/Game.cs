@@ -805,8 +805,9 @@ public class Game : MonoBehaviour
     }
 
 	private void UpdateDetectCollisionWithCars() {
-		// Invisibility skips boat collisions entirely.
-		if (Global.isShowHiding) {
+		// Invisibility skips boat collisions entirely, and a crash into the bank this frame has
+		// already cost its life.
+		if (Global.isShowHiding || _curState == ST_AFTER_COLLIDE) {
 			return ;
 		}
         if (Car.HitTestWithActiveCars(mycar_collider)) {
@@ -1031,7 +1032,7 @@ public class Game : MonoBehaviour
 
         GoTweenConfig config = new GoTweenConfig();
         config.setEaseType(GoEaseType.BounceOut);
-        config.localRotation(new Vector3(prop.transform.localRotation.x + 360, prop.transform.localRotation.y + 360, prop.transform.localRotation.z + 360));
+        config.localRotation(new Vector3(prop.transform.localEulerAngles.x + 360, prop.transform.localEulerAngles.y + 360, prop.transform.localEulerAngles.z + 360));
         config.onComplete((ob) =>
         {
             propTrans.localPosition = p0;
@@ -1066,6 +1067,7 @@ public class Game : MonoBehaviour
             {
                 isNpcMotoAnimationPlayOver = true;
             });
+            Go.to(propTrans, 0.3f, config2);
         });
         Go.to(propTrans, 0.6f, config);
     }
@@ -1218,13 +1220,13 @@ public class Game : MonoBehaviour
 		mycar_pos.z = mycar_pos.z + camera_initOffset.z;
         mycar_transform.position = mycar_pos;
 
-        // Both loops stop at index 1, so element 0 of each list is skipped.
-        for (int i = removedBombList.Count - 1; i > 0; i--)
+        for (int i = removedBombList.Count - 1; i >= 0; i--)
         {
             bombList.Add(removedBombList[i]);
         }
+        removedBombList.Clear();
         
-        for (int i = bombList.Count - 1; i > 0; i--)
+        for (int i = bombList.Count - 1; i >= 0; i--)
         {
             bombList[i].SetActiveRecursively(true);
             bombList[i].GetComponent<ParticleEmitter>().emit = false;

@@ -108,9 +108,8 @@ public class GameMediator : Mediator
                 if (soundManager != null)
                 {
                     var soundName = body.ToString();
-                    // soundName is read but not passed on; every PLAY_SOUND plays clip 0 once on
-                    // the Sound channel.
-                    soundManager.Play("Sound", 0, false, LocalDB.soundVolume, 1f, AudioRolloffMode.Linear, 0f);
+                    // The clips of the Sound channel are in the order of GAME_SOUND_NAME.
+                    soundManager.Play("Sound", System.Array.IndexOf(Global.GAME_SOUND_NAME, soundName), false, LocalDB.soundVolume, 1f, AudioRolloffMode.Linear, 0f);
                 }
                 break;
             case NotificationHelper.RESUME_MUSIC:

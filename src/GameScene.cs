@@ -217,7 +217,8 @@ public class GameScene : MonoBehaviour {
 
 	public static GameObject LoadGameObject(string _name)
 	{
-		var gob = Instantiate(Resources.Load(_name)) as GameObject;
+		var res = Resources.Load(_name);
+		var gob = res == null ? null : Instantiate(res) as GameObject;
 		if(gob == null)
 			Debug.LogError("The gameObject " + _name + " doesn't exist in the Resource fold, please check the resource.");
 		return gob;

@@ -29,8 +29,9 @@ public class GameUI : MonoBehaviour
     }
     public int combosTimes
     {
-        // Value is the displayed frame index of each digit animation, units plus tens times ten.
-        get { return _combosTimesUnits.currentFrame + _combosTimesTens.currentFrame * 10; }
+        // Reads back the digits shown: each is the frame count minus its frame index, the tens
+        // only while they are shown.
+        get { return _combosTimesUnits.frames - _combosTimesUnits.currentFrame + (_combosTimesTens.gameObject.active ? _combosTimesUnits.frames - _combosTimesTens.currentFrame : 0) * 10; }
         set
         {
             if (value == combosTimes)

@@ -87,6 +87,7 @@ public class Item : DeObject
     {
         base.SetActiveRecursively (value, recursively);
 		if (!value) {
+			Go.killAllTweensWithTarget(transform);
 			SafeObjPool<GameObject>.Add(300 + Type, transform.gameObject);
 		}
     }

@@ -99,7 +99,7 @@ public class NibiruListener : MonoBehaviour{
 
         string[] datas = data.Split(':');
         if (OnLeftStickChangedEvent != null)
-            OnLeftStickChangedEvent(int.Parse(datas[0]), float.Parse(datas[1]), float.Parse(datas[2]));
+            OnLeftStickChangedEvent(int.Parse(datas[0]), float.Parse(datas[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(datas[2], System.Globalization.CultureInfo.InvariantCulture));
     }
     
     // sent from native  
@@ -110,7 +110,7 @@ public class NibiruListener : MonoBehaviour{
 
         string[] datas = data.Split(':');
         if (OnRightStickChangedEvent != null)
-            OnRightStickChangedEvent(int.Parse(datas[0]), float.Parse(datas[1]), float.Parse(datas[2]));
+            OnRightStickChangedEvent(int.Parse(datas[0]), float.Parse(datas[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(datas[2], System.Globalization.CultureInfo.InvariantCulture));
     }
 
 }

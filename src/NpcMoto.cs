@@ -13,10 +13,10 @@ public class NpcMoto : MonoBehaviour
 
     public void onAfterNpcMotoSlidedown()
 	{
-		// A null is logged, but the next line still dereferences it and throws.
 		if(Game.sight.MoveTargetCarPrevious == null)
 		{
 			Debug.LogError("MoveTargetCarPrevious == null");
+			return;
 		}
 		Game.sight.MoveTargetCarPrevious.Speed = 0;
 		Game.sight.MoveTargetCarPrevious.IsCollider = true;

@@ -343,9 +343,9 @@ public class PoliceCar : Car
                         Speed *= 0.99f;
                     }
 
-                    // Once the player pulls to within 10 units ahead of it, it drops back into the
+                    // Once the player is more than 10 units ahead of it, it drops back into the
                     // chase.
-                    if (distanceZ > -10f)
+                    if (distanceZ < -10f)
                     {
                         state = ST_CHASE;
                     }

@@ -96,6 +96,17 @@ public class CarTests
             Assert.True(t.gameObject.active);
             Assert.InRange(police.GetZ(false), 430, 600);   // 400 ahead of the player plus a gap
 
+            // Level with the player, 15 ahead after an overtake, it stays level until the player is 10 ahead of it.
+            police.state = 5;   // ST_OVERHEAD
+            Game.mycar_transform.position = new Vector3(police.GetX(false), 0, police.GetZ(false) - 15);
+            Update(1);
+            Assert.Equal(5, police.state);
+            Game.mycar_transform.position = new Vector3(police.GetX(false), 0, police.GetZ(false) + 11);
+            Update(1);
+            Assert.Equal(3, police.state);   // ST_CHASE
+            Game.mycar_transform.position = Vector3.zero;
+            police.state = 0;   // ST_NORMAL
+
             Boat victim = new Boat("victim", police.GetX(false), police.GetZ(false) + 1, 50);
             Update(3);
             Assert.Equal(wrecks + 1, LocalDB.destroyPoliceCarNum);

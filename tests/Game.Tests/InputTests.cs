@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -16,14 +17,17 @@ public class InputTests
         Action<int, string> combOver = (p, k) => heard.Add("comb over " + p + " " + k);
         Action<int, int> down = (p, k) => heard.Add("down " + p + " " + k);
         Action<int, int> up = (p, k) => heard.Add("up " + p + " " + k);
-        Action<int, float, float> left = (p, x, y) => heard.Add("left " + p + " " + x + " " + y);
-        Action<int, float, float> right = (p, x, y) => heard.Add("right " + p + " " + x + " " + y);
+        Action<int, float, float> left = (p, x, y) => heard.Add(FormattableString.Invariant($"left {p} {x} {y}"));
+        Action<int, float, float> right = (p, x, y) => heard.Add(FormattableString.Invariant($"right {p} {x} {y}"));
         NibiruListener.OnCombKeyEventStartEvent += combStart;
         NibiruListener.OnCombKeyEventOverEvent += combOver;
         NibiruListener.OnControllerKeyDownEvent += down;
         NibiruListener.OnControllerKeyUpEvent += up;
         NibiruListener.OnLeftStickChangedEvent += left;
         NibiruListener.OnRightStickChangedEvent += right;
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        // A phone whose locale writes decimals with a comma; native code still sends dots.
+        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
         try
         {
             Assert.NotNull(NibiruListener.Instance);
@@ -36,6 +40,7 @@ public class InputTests
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
             NibiruListener.OnCombKeyEventStartEvent -= combStart;
             NibiruListener.OnCombKeyEventOverEvent -= combOver;
             NibiruListener.OnControllerKeyDownEvent -= down;
