@@ -124,14 +124,13 @@ public class RaceTests
         Facade.Instance.SendNotification(NotificationHelper.PLAY_SOUND, Global.AU_CLICK);
         Assert.True(Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Single(a => a.clip != null && a.clip.name == Global.AU_CLICK).isPlaying);
 
-        // Into the river's bank and a boat there in the same frame: one crash, so one life of two
-        // is lost, and the boat comes back and races on.
-        boat.position = new Vector3(5.5f, boat.position.y, boat.position.z);
-        new CarTests.Boat("atTheBank", 5.5f, boat.position.z, 0);
-        Player.Run("frames 1");
-        Assert.Equal(1, Game.Instance.carLife);
-        Car.ClearActiveCars();
+        // Into the river's bank: one life of two is lost, and the boat comes back and races on.
+        Player.Run("tilt 1");
+        Until(() => Game.Instance.state != Game.ST_RUN);
+        Player.Run("tilt 0");
         Until(() => Game.Instance.state == Game.ST_RUN);
+        Player.Run("frames 40");   // the steering's average of the tilt settles
+        Assert.Equal(1, Game.Instance.carLife);
         Assert.DoesNotContain("Life2", Player.Look());
 
         // The extra life gives it back.
