@@ -39,7 +39,7 @@ public static class Player
         PlayerLoop.RunFrame();
     }
 
-    // One command line (DESIGN 7); runs at least one frame; prints and returns what the command tells.
+    // One command line; runs at least one frame; prints and returns what the command tells.
     public static string Run(string line)
     {
         string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Job 13: the developer components, each placed in a scene as the editor would: through the player's
+// The developer components, each placed in a scene as the editor would: through the player's
 // `add` where that is enough, else built in process with the children and fields it needs.
 public class ComponentTests
 {

@@ -4,7 +4,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// Job 12: controller input, in process: native messages as the player's `native` command sends them,
+// Controller input, in process: native messages as the player's `native` command sends them,
 // the Nibiru helper off a device, and the TV keys read in a frame.
 public class InputTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 2, 3, 8, 9 and 10 (DESIGN 8): the menu scene's screens, as the player shows them.
+// The menu scene's screens, as the player shows them.
 public class MenuTests
 {
     [Fact]

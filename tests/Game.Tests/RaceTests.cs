@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 4, 5, 6 and 7 (DESIGN 8): the race scene and what it leaves behind. Placements are random, so the
+// The race scene and what it leaves behind. Placements are random, so the
 // commands only rely on the river's shape: lanes at x = -4, 0, 4 (coins and boats lie in them), banks at +-5.5.
 public class RaceTests
 {

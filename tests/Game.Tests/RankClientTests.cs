@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Job 11: the game's rank client (TaltetixRank) against the rank server stand-in, in process.
+// The game's rank client (TaltetixRank) against the rank server stand-in, in process.
 public class RankClientTests
 {
     [Fact]

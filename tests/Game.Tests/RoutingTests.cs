@@ -1,8 +1,8 @@
 using System.Linq;
 using Xunit;
 
-// DESIGN 6: each renamed sender reaches the mediator case that acts on it, seen as the user sees it
-// (the senders that the job tests' paths leave out).
+// Each notification sender reaches the mediator case that acts on it, seen as the user sees it
+// (the senders that the other tests leave out).
 public class RoutingTests
 {
     [Fact]

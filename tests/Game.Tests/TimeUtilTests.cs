@@ -1,7 +1,7 @@
 using NorvaDex.Utils;
 using Xunit;
 
-// Job 14: TimeUtil formats milliseconds and seconds as its comments say; then one test per branch.
+// TimeUtil formats milliseconds and seconds as its comments say; then one test per branch.
 public class TimeUtilTests
 {
     [Fact]
