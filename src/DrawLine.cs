@@ -58,17 +58,12 @@ public class DrawLine : MonoBehaviour
     {
         // A depth of minus the camera z maps the touch onto the world plane z=0 when the camera
         // faces along +z.
-        Vector3 v = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.transform.position.z * (-1)));
-      
-        return v;
+        return Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.transform.position.z * (-1)));
     }
 
     Vector3 GetScreenPoint(Vector3 worldPoint)
     {
-
-        Vector3 v = Camera.main.WorldToScreenPoint(worldPoint);
-     
-        return v;
+        return Camera.main.WorldToScreenPoint(worldPoint);
     }
 
     public void DestroyLineObjs()

@@ -872,8 +872,7 @@ public class Game : MonoBehaviour
 
     private Vector3 GetScreenPoint(Vector3 worldPoint)
     {
-        Vector3 result = Camera.main.WorldToScreenPoint(worldPoint);
-        return result;
+        return Camera.main.WorldToScreenPoint(worldPoint);
     }
     /// <summary>
     /// 前进速度
@@ -890,9 +889,7 @@ public class Game : MonoBehaviour
                 return;
             }
 
-            //temp vaiable
-            float max_speed = maxSpeed;
-			value.z = value.z > max_speed?max_speed:value.z < 0 ?0:value.z;
+			value.z = value.z > maxSpeed?maxSpeed:value.z < 0 ?0:value.z;
             _moveSpeed = value;
             float speed = _moveSpeed.z;
 
@@ -913,7 +910,7 @@ public class Game : MonoBehaviour
                 if (multi != Global.m_scoreMultiFactor)
                 {
                     Global.m_scoreMultiFactor = multi;
-                    ui.updateScoreTimes((int)multi);
+                    ui.updateScoreTimes(multi);
                 }
             }
         }
@@ -1013,7 +1010,7 @@ public class Game : MonoBehaviour
 
         if (scoreNum == null)
         {
-            scoreNum = score.Find("Number").GetComponent<UILabel>() as UILabel;
+            scoreNum = score.Find("Number").GetComponent<UILabel>();
         }
         scoreNum.text = CoinCap.ToString();
 

@@ -267,11 +267,7 @@ public class GameUI : MonoBehaviour
     {
         // Converts the pickup's screen point into UI space, then flattens z so it renders on the
         // UI plane.
-        Vector3 uiPosition = uiCamera.ScreenToWorldPoint(
-            new Vector3(
-                screenPosition.x,
-                screenPosition.y,
-                screenPosition.z));
+        Vector3 uiPosition = uiCamera.ScreenToWorldPoint(screenPosition);
 
         uiPosition.z = 0;
 

@@ -118,7 +118,7 @@ public class Item : DeObject
             if (Mathf.Abs(target.z - transform.position.z) < 6)
             {
 				if(LocalDB.soundOff == false)
-					SoundManager.PlaySound(6, -1f, false, 0f);
+					SoundManager.PlaySound(6);
                 _moveTarget = null;
 				Effects.Show(101, transform.position, new object[]{5});
 				SetActiveRecursively(false, true);

@@ -39,10 +39,8 @@ public class MainMenu : BaseUI
         {
             //按钮显示动画
             btns = new List<Transform>();
-            Transform tempTransform = null;
             foreach(var name in btnNames){
-                tempTransform = transform.Find(name);
-                btns.Add(tempTransform);
+                btns.Add(transform.Find(name));
             }
         }
 
@@ -152,8 +150,7 @@ public class MainMenu : BaseUI
     /// </summary>
     private void showBtns(TWEEN_DIRECTION model, Transform trans)
     {
-        Vector3 endPos = new Vector3();
-        endPos = trans.localPosition;
+        Vector3 endPos = trans.localPosition;
         Vector3 startPos = endPos;
         if (model == TWEEN_DIRECTION.HORIZONTAL)
         {

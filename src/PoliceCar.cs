@@ -126,7 +126,6 @@ public class PoliceCar : Car
         if (!active || IsCollider)//碰撞后消失
         {
             // Walks backwards because the onComplete callbacks remove cars from activeCars.
-            List<Car> lstItemsToDestroy = new List<Car>();
             for (var i = Car.activeCars.Count - 1; i >= 0; i--)
             {
                 var itemTemp = Car.activeCars[i];

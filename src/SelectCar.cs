@@ -106,7 +106,7 @@ public class SelectCar : BaseUI {
 		}
 		
 		if(!LocalDB.soundOff){
-			SoundManager.PlaySound(0, -1, false, 0);
+			SoundManager.PlaySound(0);
 		}
 		
 		// Buttons are told apart by the name of the last NGUI hit. Renaming a button in the scene

@@ -102,7 +102,7 @@ public class UIMediator : Mediator {
 	}
 	
 	public override void HandleNotification(INotification notification){
-		object body = (object)notification.Body;
+		object body = notification.Body;
 		int noteName = notification.Name;
 		switch (noteName) {
 		case Constant.SHOW_BACKGROUND_MUSIC:
