@@ -26,9 +26,7 @@ public class AchievementDlg : BaseUI
     {
         base.Show();
 
-        Transform trans = transform;
-        int num = 0;
-        // num counts finished achievements.
+        int finishedCount = 0;
         if (achievementItems.Count == 0)
         {
             int index = 0;
@@ -38,7 +36,7 @@ public class AchievementDlg : BaseUI
                 achievementItems.Add(achieveItem);
                 if (achieveItem.status != STATUS_NO_FINISHED)
                 {
-                    num++;
+                    finishedCount++;
                 }
                 
                 achieveItem.active = true;
@@ -53,7 +51,7 @@ public class AchievementDlg : BaseUI
                 
                 if (item.status != STATUS_NO_FINISHED)
                 {
-                    num ++;
+                    finishedCount++;
                 }
             }
         }

@@ -705,7 +705,7 @@ public class Game : MonoBehaviour
 						magnetTime = 7;
 						ui.ShowManget();
 					break;
-					case(Item.TYPE_NEGATIVESENSE):
+					case(Item.TYPE_HIDING):
 						if (!LocalDB.soundOff)
 						{
 							SoundManager.PlaySound(3);
@@ -714,7 +714,7 @@ public class Game : MonoBehaviour
 						SetCarHiding();
 						ui.ShowHiding();
 						break;
-				case(Item.TYPE_HETONG):
+				case(Item.TYPE_LIFE):
 					if (!LocalDB.soundOff)
 					{
 						SoundManager.PlaySound(3);
@@ -860,14 +860,14 @@ public class Game : MonoBehaviour
     /// </summary>
     public bool IsPointInBounds(Bounds _bounds, Vector3 _point)
     {
-        bool flag = false;
+        bool inBounds = false;
         Vector3 min = _bounds.min;
         Vector3 max = _bounds.max;
         if (_point.x >= min.x && _point.x <= max.x && _point.z >= min.z && _point.z <= max.z)
         {
-            flag = true;
+            inBounds = true;
         }
-        return flag;
+        return inBounds;
     }
 
     private Vector3 GetScreenPoint(Vector3 worldPoint)
@@ -1145,10 +1145,10 @@ public class Game : MonoBehaviour
         mycar_alphaShader_materials.Clear();
         // Records shared materials by original shader so invisibility can swap them and restore
         // them later.
-        Transform bank = mycar.transform.Find("Boat");
-        if (bank.renderer != null)
+        Transform boat = mycar.transform.Find("Boat");
+        if (boat.renderer != null)
         {
-            foreach (Material m in bank.renderer.sharedMaterials)
+            foreach (Material m in boat.renderer.sharedMaterials)
             {
                 if (m.shader.name == alpha_shader.name)
                 {
@@ -1160,7 +1160,7 @@ public class Game : MonoBehaviour
                 }
             }
         }
-        MeshRenderer[] mrs = bank.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] mrs = boat.GetComponentsInChildren<MeshRenderer>();
         foreach (MeshRenderer mr in mrs)
         {
             foreach (Material m in mr.sharedMaterials)

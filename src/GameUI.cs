@@ -333,10 +333,10 @@ public class GameUI : MonoBehaviour
             setDistance(0);
 
             // Starting life count depends on the selected car.
-            int idx = Global.CAR_LIFE[LocalDB.selectCar];
+            int lifeCount = Global.CAR_LIFE[LocalDB.selectCar];
             for (int i = lifes.Count-1; i >= 0; i--)
             {
-                if (i < idx)
+                if (i < lifeCount)
                 {
                     lifes[i].gameObject.active = true;
                 }

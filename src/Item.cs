@@ -20,7 +20,7 @@ public class Item : DeObject
 
     public const int ITEM_STATE_IDLE = 0;
     public const int ITEM_STATE_MOVING = 1;
-    public const int TYPE_COIN = Global.ITEM_COIN, TYPE_MAGNET = Global.ITEM_MAGNET, TYPE_NEGATIVESENSE = Global.ITEM_HIDING, TYPE_HETONG = Global.ITEM_LIFE;
+    public const int TYPE_COIN = Global.ITEM_COIN, TYPE_MAGNET = Global.ITEM_MAGNET, TYPE_HIDING = Global.ITEM_HIDING, TYPE_LIFE = Global.ITEM_LIFE;
     public int Type;
     private float item_rotate_angle;
     private bool _isMoving;

@@ -81,9 +81,9 @@ public class Sight : MonoBehaviour {
 		if(_moveTarget != null && !isEndSighting)
 		{																				
 
-            Vector3 startPos = new Vector3(_moveTarget.position.x, sightGreen.position.y, _moveTarget.position.z);
+            Vector3 targetPos = new Vector3(_moveTarget.position.x, sightGreen.position.y, _moveTarget.position.z);
 			
-			sightGreen.position = Vector3.MoveTowards(sightGreen.position, startPos, Time.deltaTime * 250f);
+			sightGreen.position = Vector3.MoveTowards(sightGreen.position, targetPos, Time.deltaTime * 250f);
 			
 			
 			float subX = sightGreen.position.x - _moveTarget.position.x;

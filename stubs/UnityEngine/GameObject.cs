@@ -121,7 +121,7 @@ public sealed class GameObject : Object
         g.keep = g.prefab = false;
         g.components = components.Select(c => c.Dup(g)).ToList();
         g.transform = (Transform)g.components[0];
-        g.transform.parent0 = parent;
+        g.transform.parentTransform = parent;
         PlayerLoop.objects.Add(g);
         PlayerLoop.behaviours.AddRange(g.components.OfType<Behaviour>());
         g.transform.children = transform.children.Select(t => t.gameObject.Dup(g.transform).transform).ToList();

@@ -8,7 +8,7 @@ namespace UnityEngine;
 
 public class Transform : Component, IEnumerable
 {
-    internal Transform parent0;
+    internal Transform parentTransform;
     internal List<Transform> children = new List<Transform>();
 
     internal Transform()
@@ -22,13 +22,13 @@ public class Transform : Component, IEnumerable
     // Setting the parent keeps the world position and rotation.
     public Transform parent
     {
-        get => parent0;
+        get => parentTransform;
         set
         {
             Vector3 p = position;
             Quaternion r = rotation;
-            parent0?.children.Remove(this);
-            parent0 = value;
+            parentTransform?.children.Remove(this);
+            parentTransform = value;
             value?.children.Add(this);
             position = p;
             rotation = r;
@@ -38,19 +38,19 @@ public class Transform : Component, IEnumerable
 
     public Vector3 position
     {
-        get => parent0 == null ? localPosition : parent0.position + localPosition;
-        set => localPosition = parent0 == null ? value : value - parent0.position;
+        get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
+        set => localPosition = parentTransform == null ? value : value - parentTransform.position;
     }
 
     public Quaternion rotation
     {
-        get => parent0 == null ? localRotation : parent0.rotation * localRotation;
-        set => localRotation = parent0 == null ? value : Quaternion.Inverse(parent0.rotation) * value;
+        get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
+        set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
     }
 
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-    public Transform root => parent0 == null ? this : parent0.root;
+    public Transform root => parentTransform == null ? this : parentTransform.root;
     public int childCount => children.Count;
 
     // A child by name, or a descendant along a path "A/B".
