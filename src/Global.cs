@@ -159,12 +159,9 @@ public sealed class Global
                                                                  new int[]{4900,14800},
                                                                  new int[]{4900,14800,44500}
     };//升级价格
-    /// <summary>
-    /// P_ITEM, the item pool base of 300, is used here as a price value.
-    /// </summary>
     public static readonly List<int[]> CAR_RENIFORCE_NITROGEN_PRICE = new List<int[]>{  
-                                                                 new int[]{P_ITEM},//山猫
-                                                                 new int[]{P_ITEM,1000},//螳螂侠
+                                                                 new int[]{300},//山猫
+                                                                 new int[]{300,1000},//螳螂侠
                                                                  new int[]{1000,3100},//猪小八
                                                                  new int[]{1000,3100,9400},
                                                                  new int[]{9400,28300}
@@ -220,8 +217,8 @@ public sealed class Global
     /// From a start speed of 80, NPC speed ranges from 48 to 64.
     /// </summary>
     public static readonly float[] NPC_CAR_SPEED = new float[] { START_CAR_SPEED.z * 0.6f , START_CAR_SPEED.z * 0.8f };//NpcCar速度范围
-    public static readonly float[] NPC_CAR_SPACE = new float[] { COIN_MOVE_DISTANCE, 200 };//NpcCar间隔范围
-    public static readonly float NPC_CAR_ALARM_DIS = COIN_MOVE_DISTANCE;//Npc前方车距离多少米警报
+    public static readonly float[] NPC_CAR_SPACE = new float[] { 30, 200 };//NpcCar间隔范围
+    public static readonly float NPC_CAR_ALARM_DIS = 30;//Npc前方车距离多少米警报
     /// <summary>
     /// One fifth of the gap from start speed to top speed; car 0 gives (200-80)/5 = 24.
     /// </summary>
