@@ -84,7 +84,7 @@ public static class MainScene
         Transform boats = Node(show, "ShowMotosContainer");
         Node(show, "Panel");
         select.carList = new List<GameObject>();
-        for (int i = 1; i <= 5; i++) select.carList.Add(Node(boats, "Boat" + i).gameObject);
+        for (int i = 1; i <= Global.TOTAL_CAR; i++) select.carList.Add(Node(boats, "Boat" + i).gameObject);
 
         GameObject sound = new GameObject("Sound");
         // The menu plays one sound, the click (clip 0).

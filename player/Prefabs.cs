@@ -17,7 +17,7 @@ public static class Prefabs
         Shader solid = Shader.Find("iPhone/SolidTexture");
         // A boat 6 long, 15 ahead of the race camera: at top speed (250 a second, 6.25 a frame) it
         // cannot skip a coin.
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= Global.TOTAL_CAR; i++)
         {
             GameObject boat = Make<CapsuleCollider>("Boat" + i, new Vector3(1.5f, 1.5f, 6), 0, 15);
             boat.AddComponent<Rigidbody>();
@@ -29,7 +29,7 @@ public static class Prefabs
             }
             PlayerLoop.RegisterPrefab("Boats/PlayerBoats/Boat" + i, boat);
         }
-        for (int i = 1; i <= 6; i++) PlayerLoop.RegisterPrefab("Boats/NPCBoats/NPCBoat" + i, Make<BoxCollider>("NPCBoat" + i, new Vector3(2, 2, 5)));
+        for (int i = 1; i <= Global.NPC_CAR_TYPE; i++) PlayerLoop.RegisterPrefab("Boats/NPCBoats/NPCBoat" + i, Make<BoxCollider>("NPCBoat" + i, new Vector3(2, 2, 5)));
         foreach (string item in Global.ITEM_NAME) PlayerLoop.RegisterPrefab(item, Make<BoxCollider>(item.Substring(5), new Vector3(2, 2, 2), 0.5f));
         // Width (its z size) 3, as PoliceCar takes it.
         GameObject police = Make<BoxCollider>("PoliceCar", new Vector3(2, 2, 3));

@@ -59,7 +59,7 @@ public static class RaceScene
         Make("Invisible", ui).AddComponent<UISprite>();
         Button("PauseLabel", ui);
         Transform life = Make("Life", ui).transform;
-        for (int i = 1; i <= 5; i++) Make("Life" + i, life).AddComponent<UISprite>();
+        for (int i = 1; i <= Global.MAX_CAR_LIFE_NUM; i++) Make("Life" + i, life).AddComponent<UISprite>();
 
         // River segments: the pivot is the segment's start and its mesh (child Obj) runs 300 ahead,
         // 11 wide (the banks at x = -5.5 and 5.5). Two of each kind, as a segment can follow itself.

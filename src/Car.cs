@@ -317,7 +317,7 @@ public abstract class Car : DeObject
             // A type 9 item is avoided when it overlaps the car's width and lies ahead by more
             // than its length plus half the car's. An item at or right of the car sends it to
             // bound 2; otherwise the car goes to bound 0.
-            if (item.Type == 9)
+            if (item.Type == Global.ITEM_OBSTACLEV)
             {
                 float disX = item.GetX(false) - myX;
                 float disZ = item.GetZ(false) - GetZ(false);
@@ -350,7 +350,7 @@ public abstract class Car : DeObject
             }
             // For type 10 items, the direction depends on the sign of the item's own x, not on
             // which side of the car it lies.
-            if (item.Type == 10)
+            if (item.Type == Global.ITEM_OBSTACLEH)
             {
                 UnityEngine.Vector3 wallsize = item.transform.collider.bounds.size;//获取该障碍体的大小
                 float width = wallsize.x;
@@ -483,7 +483,7 @@ public abstract class Car : DeObject
         foreach (Car car in activeCars)
         {
             // Only types 6 to 9 are targets. The same range counts as motorcycles in Dispose.
-            if(car.Type < 6 || car.Type > 9)
+            if(car.Type < Global.MOTO_MIN || car.Type > Global.MOTO_MAX)
             {
                 continue;
             }
@@ -530,7 +530,7 @@ public abstract class Car : DeObject
             Animation anim = transform.gameObject.animation;
 
             //npc重新跑步
-            if (anim && Type >= 6 && Type <= 9)
+            if (anim && Type >= Global.MOTO_MIN && Type <= Global.MOTO_MAX)
             {
                 // "running" is only played if the clip exists on this model.
                 foreach (AnimationState state in anim)
@@ -619,7 +619,7 @@ public abstract class Car : DeObject
         }
         rigid.mass = Global.NPC_CAR_MASS[car.Type];
         rigid.drag = Global.NPC_CAR_DRAG[car.Type];
-        if (car.Type == 10)
+        if (car.Type == Global.POLICE_CAR_TYPE)
         {
             rigid.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
         }

@@ -222,11 +222,11 @@ public class Game : MonoBehaviour
         // Tilt is squared with its sign kept, so small tilts barely lean the boat. For example d =
         // 0.3 gives a roll of 0.09 * 250 = 22.5 degrees and a yaw of 0.09 * 20 = 1.8 degrees. Both
         // are clamped to plus or minus 60.
-        float angleZ = d>0 ? d*d*250:d*d*-250;
-        angleZ = angleZ >= 60 ? 60 : angleZ <= -60 ? -60 : angleZ;
+        float angleZ = d>0 ? d*d*Global.MYMOTO_TURN_ANGLE_Z_SENCITIVITY:d*d*-Global.MYMOTO_TURN_ANGLE_Z_SENCITIVITY;
+        angleZ = angleZ >= Global.MAX_CAR_TURN_ANGLE ? Global.MAX_CAR_TURN_ANGLE : angleZ <= -Global.MAX_CAR_TURN_ANGLE ? -Global.MAX_CAR_TURN_ANGLE : angleZ;
 
-        float angleY = d>0 ? d*d*20:d*d*-20;
-        angleY = angleY >= 60 ? 60 : angleY <= -60 ? -60 : angleY;
+        float angleY = d>0 ? d*d*Global.MYMOTO_TURN_ANGLE_Y_SENCITIVITY:d*d*-Global.MYMOTO_TURN_ANGLE_Y_SENCITIVITY;
+        angleY = angleY >= Global.MAX_CAR_TURN_ANGLE ? Global.MAX_CAR_TURN_ANGLE : angleY <= -Global.MAX_CAR_TURN_ANGLE ? -Global.MAX_CAR_TURN_ANGLE : angleY;
 
         mycar_transform.eulerAngles = new Vector3(mycar_initEulerAngle.x, angleY, angleZ);
         
@@ -239,8 +239,8 @@ public class Game : MonoBehaviour
         // dis is the distance to a side edge at x = plus or minus 5.5. Within 2 units the blood
         // overlay rises from 0.2 at dis = 2 to 1.2 at dis = 0. Reaching the edge counts as a
         // collision.
-        float dis = 5.5f - (pos.x>0?pos.x:-pos.x);
-        if (dis <= 2)
+        float dis = Global.ROAD_HALF_SIZE - (pos.x>0?pos.x:-pos.x);
+        if (dis <= Global.WARNNING_LINE)
         {
             ui.ShowBlood(1.2f - dis/2);
             if (dis <= 0)
@@ -305,7 +305,7 @@ public class Game : MonoBehaviour
     {
         int screen_h = Screen.height;
         int screen_w = Screen.width;
-        float screen_rate = (screen_h/854f + screen_w/480f)/2;
+        float screen_rate = (screen_h/Global.SRC_HEIGHT + screen_w/Global.SRC_WIDTH)/2;
         return src * screen_rate;
     }
     /// <summary>
@@ -364,10 +364,10 @@ public class Game : MonoBehaviour
 
     void Update()
     {
-        // Escape opens the menu only during ST_RUN, which equals 1.
+        // Escape opens the menu only during ST_RUN.
         if (Global.m_gamePause == false && Input.GetKeyDown(KeyCode.Escape))
         {
-            if (_curState == 1)
+            if (_curState == ST_RUN)
             {
                 Facade.Instance.SendNotification(NotificationHelper.SHOW_PAUSE);
             }
@@ -650,7 +650,7 @@ public class Game : MonoBehaviour
 	/// </summary>
 	private static void GetCoin(Item item, bool destroyFlag = true)
 	{
-			Effects.Show(101,
+			Effects.Show(Effects.COIN,
 						 item.transform.position,
 						 5);
 			item.SetActiveRecursively(false, true);//must dispose！
@@ -665,12 +665,12 @@ public class Game : MonoBehaviour
         if (scene.list_items.Count == 0) return;
 		if(Global.isShowMagnet)
 		{
-			List<Item> items = scene.GetItem (0);
+			List<Item> items = scene.GetItem (Item.TYPE_COIN);
 			Vector3 mypostion = mycar_transform.position;
 			
 			
 			foreach (Item i in items) {
-				if(!i.isMoving && Vector3.Distance(mypostion, i.transform.position) < 30)
+				if(!i.isMoving && Vector3.Distance(mypostion, i.transform.position) < Global.COIN_MOVE_DISTANCE)
 				{
 					i.MoveTo(mycar_transform);
 				}
@@ -702,7 +702,7 @@ public class Game : MonoBehaviour
 						{
 							SoundManager.PlaySound(3);
 						}
-						magnetTime = 7;
+						magnetTime = Global.MAGNET_LAST_TIME;
 						ui.ShowManget();
 					break;
 					case(Item.TYPE_HIDING):
@@ -710,7 +710,7 @@ public class Game : MonoBehaviour
 						{
 							SoundManager.PlaySound(3);
 						}
-						hidingTime = 5;
+						hidingTime = Global.HIDING_LAST_TIME;
 						SetCarHiding();
 						ui.ShowHiding();
 						break;
@@ -822,8 +822,8 @@ public class Game : MonoBehaviour
         LocalDB.runDistance += distance;
         // NPC cap starts at 4, rises by one per 1000 distance, and stops at 10; for example a
         // distance of 3500 gives 7.
-        Global.maxNpcCarNum = 4 + (int)(Global.m_distance / 1000);
-        Global.maxNpcCarNum = Global.maxNpcCarNum > 10 ? 10 : Global.maxNpcCarNum;
+        Global.maxNpcCarNum = Global.MIN_NPCCAR_ON_SCENE + (int)(Global.m_distance / 1000);
+        Global.maxNpcCarNum = Global.maxNpcCarNum > Global.MAX_NPCCAR_ON_SCENE ? Global.MAX_NPCCAR_ON_SCENE : Global.maxNpcCarNum;
         Global.m_score += Global.m_scoreMultiFactor * distance;
         ui.setScore((int) Global.m_score);
         ui.setDistance((int) Global.m_distance);
@@ -1083,7 +1083,7 @@ public class Game : MonoBehaviour
     {
         // Frames are capped at 40 per second, and the banner ad is shown as soon as the object
         // wakes.
-        Application.targetFrameRate = 40;
+        Application.targetFrameRate = Global.FRAME_RATE;
         TaltetixFacade.Instance.ShowAd(AD_MODE.OVERLAY_MODE, AD_POS.BOTTOM);
     }
     
@@ -1197,13 +1197,13 @@ public class Game : MonoBehaviour
 		ui.Reset(true);
         ui.StartGame();
         Global.m_gamePause = false;
-        Global.maxNpcCarNum = 4;
+        Global.maxNpcCarNum = Global.MIN_NPCCAR_ON_SCENE;
         Global.m_score = 0;
         Global.m_distance = 0;
         Global.propsType = -1;
         racerStateInRun = RACER_STATE.NOPROPS;
         hasShowedAchieSignList.Clear();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < Global.ACHIEVEMENT_NUMBER; i++)
         {
             hasShowedAchieSignList.Add(false);
         }

@@ -119,7 +119,7 @@ public class GameScene : MonoBehaviour {
 				pos.z += CoinOffset;
                 pos.x = Global.RANDOM_OBJ_POSX[1];
 				pos.y = -1.5f;
-				GenerateItems(0, pos);
+				GenerateItems(Item.TYPE_COIN, pos);
             }
         }
         else if (pierCoinRandom <= 0.6f)
@@ -129,10 +129,10 @@ public class GameScene : MonoBehaviour {
 				pos.z += CoinOffset;
                 pos.x = Global.RANDOM_OBJ_POSX[0];
 				pos.y = -1.5f;
-			   	GenerateItems(0, pos);
+			   	GenerateItems(Item.TYPE_COIN, pos);
 			   
 			   	pos.x = Global.RANDOM_OBJ_POSX[2];
-			   	GenerateItems(0, pos);
+			   	GenerateItems(Item.TYPE_COIN, pos);
 			}
 		}
 		else
@@ -142,13 +142,13 @@ public class GameScene : MonoBehaviour {
 				pos.z += CoinOffset;
 				pos.x = Global.RANDOM_OBJ_POSX[0];
 				pos.y = -1.5f;
-			   	GenerateItems(0, pos);
+			   	GenerateItems(Item.TYPE_COIN, pos);
 			   	
 			   	pos.x = Global.RANDOM_OBJ_POSX[1];
-			   	GenerateItems(0, pos);
+			   	GenerateItems(Item.TYPE_COIN, pos);
 			   
 			   	pos.x = Global.RANDOM_OBJ_POSX[2];
-			   	GenerateItems(0, pos);
+			   	GenerateItems(Item.TYPE_COIN, pos);
 			}
 		}
 	}
@@ -193,18 +193,18 @@ public class GameScene : MonoBehaviour {
 			if(randomIndex <= 0.3f)
 			{
 				// Items spawn 500 units ahead of the camera in one of three lanes.
-				vec_item = new Vector3( Global.RANDOM_OBJ_POSX[0], 0, MainCameraTrans.position.z + 500);
+				vec_item = new Vector3( Global.RANDOM_OBJ_POSX[0], 0, MainCameraTrans.position.z + Global.GENERATE_ITEM_DIS);
 			}
 			else if(randomIndex <= 0.6f)
 			{
-				vec_item = new Vector3( Global.RANDOM_OBJ_POSX[1], 0, MainCameraTrans.position.z + 500);
+				vec_item = new Vector3( Global.RANDOM_OBJ_POSX[1], 0, MainCameraTrans.position.z + Global.GENERATE_ITEM_DIS);
 			}
 			else
 			{
-				vec_item = new Vector3( Global.RANDOM_OBJ_POSX[2], 0, MainCameraTrans.position.z + 500);
+				vec_item = new Vector3( Global.RANDOM_OBJ_POSX[2], 0, MainCameraTrans.position.z + Global.GENERATE_ITEM_DIS);
 			}
 
-			if (index == 0) 
+			if (index == Item.TYPE_COIN) 
 			{
 				GenerateCoins (vec_item);
 			}
@@ -237,15 +237,15 @@ public class GameScene : MonoBehaviour {
 			sceneLoop = 0;
 		} else if(sceneIdx == 4) {
 			sceneIdx = 0;
-			// Random.Range(2, 3) always returns 2 for ints.
-			sceneLoop = Random.Range(2, 3);
+			// The int Random.Range excludes its max, so this always gives MIN_SCENE_LOOP.
+			sceneLoop = Random.Range(Global.MIN_SCENE_LOOP, Global.MAX_SCENE_LOOP);
 		} else if(sceneIdx == 3) {
 			if (Random.Range (0f, 1f) < 0.5f) {
 				sceneIdx = 2;
 			} else {
 				sceneIdx = Random.Range (0, Global.MAX_SCENE_NUM);
 			}
-			sceneLoop = Random.Range(2, 3);
+			sceneLoop = Random.Range(Global.MIN_SCENE_LOOP, Global.MAX_SCENE_LOOP);
 		} else {
 			while(true) {
 				int newsSceneIdx = Random.Range(0, Global.MAX_SCENE_NUM);
@@ -255,7 +255,7 @@ public class GameScene : MonoBehaviour {
 				sceneIdx = newsSceneIdx;
 				break;
 			}
-			sceneLoop = Random.Range(2, 3);
+			sceneLoop = Random.Range(Global.MIN_SCENE_LOOP, Global.MAX_SCENE_LOOP);
 		}
 		
 		
@@ -263,7 +263,7 @@ public class GameScene : MonoBehaviour {
 			lastScene.Dispose();
 		}
 		// Segments are pooled under keys 400 + index.
-		SceneObject obj = SafeObjPool<SceneObject>.Get(400 + sceneIdx);
+		SceneObject obj = SafeObjPool<SceneObject>.Get(Global.P_SCENE + sceneIdx);
 
 		var objSelf = obj.gameObject;
 		var trans = objSelf.transform;

@@ -174,7 +174,7 @@ public class GameUI : MonoBehaviour
                 return;
 
             // Clamped to 0..5; icons with index below the count are shown, the rest hidden.
-            _lifeNum = value > 5 ? 5 : value < 0 ? 0 : value;
+            _lifeNum = value > Global.MAX_CAR_LIFE_NUM ? Global.MAX_CAR_LIFE_NUM : value < 0 ? 0 : value;
 
             for (int i = lifes.Count-1; i >= 0 ; i--)
             {
@@ -309,7 +309,7 @@ public class GameUI : MonoBehaviour
             Go.to(scoreAniTrans, Global.PLAY_ADDCOIN_ANIMATION_TIME, moveTween);
             Go.to(scorePanel, Global.PLAY_ADDCOIN_ANIMATION_TIME, new GoTweenConfig().setDelay(0.2f).floatProp("alpha",0));
         });
-        Go.to(scoreAniTrans, 0.4f, localScaleTween);
+        Go.to(scoreAniTrans, Global.PLAY_ADDCOIN_ANIMATION_TIME, localScaleTween);
 
     }
 
@@ -449,7 +449,7 @@ public class GameUI : MonoBehaviour
                 // car is still braking.
                 brakeBtn.active = false;
                 Game.Instance.Brake();
-                this.brakeTimerObj = IceTimer.Start(5, 1, null, () =>
+                this.brakeTimerObj = IceTimer.Start(Global.BRAKE_INTERVAL, 1, null, () =>
                 {
                     if (Game.Instance.curSpeedState == Game.SPEED_STATE.BRAKE)
                     {

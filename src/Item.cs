@@ -65,11 +65,11 @@ public class Item : DeObject
             Debug.LogError("item hadn't band collier");
 
         // Types 9 and 10 bob up and down in an endless ping-pong tween.
-        if (type == 10)
+        if (type == Global.ITEM_OBSTACLEH)
         {
             ShockCar (trans, 0f, 0.5f);
         } 
-        else if (type == 9)
+        else if (type == Global.ITEM_OBSTACLEV)
         {
             ShockCar(trans, 0f, 0.5f);
         }
@@ -88,7 +88,7 @@ public class Item : DeObject
         base.SetActiveRecursively (value, recursively);
 		if (!value) {
 			Go.killAllTweensWithTarget(transform);
-			SafeObjPool<GameObject>.Add(300 + Type, transform.gameObject);
+			SafeObjPool<GameObject>.Add(Global.P_ITEM + Type, transform.gameObject);
 		}
     }
 
@@ -120,7 +120,7 @@ public class Item : DeObject
 				if(LocalDB.soundOff == false)
 					SoundManager.PlaySound(6);
                 _moveTarget = null;
-				Effects.Show(101, transform.position, new object[]{5});
+				Effects.Show(Effects.COIN, transform.position, new object[]{5});
 				SetActiveRecursively(false, true);
 
 				GameScene.Instance.list_items.Remove(this);
@@ -162,7 +162,7 @@ public class Item : DeObject
     public static void Init() {
         string[] names = Global.ITEM_NAME;
         for (int i = 0; i < names.Length; i++) {
-            int type = 300 + i;
+            int type = Global.P_ITEM + i;
             int size = Global.P_SIZE_ITEM[i];
             // Each type is pre-filled with P_SIZE_ITEM[i] objects; CreateInstance returns null
             // once a pool is empty.
@@ -176,7 +176,7 @@ public class Item : DeObject
     }
 
     public static Item CreateInstance(int type, Vector3 pos) {
-        var obj = SafeObjPool<GameObject>.Get(300 + type);
+        var obj = SafeObjPool<GameObject>.Get(Global.P_ITEM + type);
         if (obj == null) {
             return null;
         }

@@ -21,7 +21,7 @@ public class MainMenu : BaseUI
 
         Facade.Instance.RegisterMediator(new UIMediator());
         // Frame rate is capped at 40.
-        Application.targetFrameRate = 40;
+        Application.targetFrameRate = Global.FRAME_RATE;
 
         IceTimer.Start(2, 1, null, () =>
         {

@@ -14,13 +14,13 @@ public class NpcCar : Car
         {
             base.SetActiveRecursively (value, true);
 			if (!value) {
-				SafeObjPool<GameObject>.Add(200 + Type, transform.gameObject);
+				SafeObjPool<GameObject>.Add(Global.P_CAR + Type, transform.gameObject);
 			}
         }
     }
 
     private static NpcCar CreateInstance(int type) {
-        var obj = SafeObjPool<GameObject>.Get(200 + type);
+        var obj = SafeObjPool<GameObject>.Get(Global.P_CAR + type);
         if (obj == null)
             return null;
         return new NpcCar(type, obj.transform);
@@ -30,7 +30,7 @@ public class NpcCar : Car
         string[] names = Global.NPC_CAR_NAME;
         for (int i = 0; i < names.Length; i++)
         {
-            int type = 200 + i;
+            int type = Global.P_CAR + i;
             SafeObjPool<GameObject>.Init(type, 4, false);
             for (var j = 0; j < 4; j++)
             {
@@ -45,7 +45,7 @@ public class NpcCar : Car
     {
 		// At most one car every 0.5 s, and none while the number of active cars is above
 		// maxNpcCarNum.
-		if (Time.time - _lastGenerateTime < 0.5f || activeCars.Count > Global.maxNpcCarNum)
+		if (Time.time - _lastGenerateTime < Global.GENERATE_NPCCAR_INTERVAL || activeCars.Count > Global.maxNpcCarNum)
 			return;
 		int index = 0;
 		float probability = Random.Range(0f, 1f);
@@ -66,7 +66,7 @@ public class NpcCar : Car
         newCar.SetX(Global.RANDOM_OBJ_POSX[Random.Range(0, Global.RANDOM_OBJ_POSX.Length)], false);
 		newCar.SetY(originPosY[newCar.transform.name], false);
 		
-		var pos_z = Game.mycar_transform.position.z + 400;
+		var pos_z = Game.mycar_transform.position.z + Global.GENERATE_NPCCAR_DIS;
         // Cars spawn 400 units ahead of the player plus a random NPC_CAR_SPACE gap.
         newCar.SetZ(pos_z + Random.Range(Global.NPC_CAR_SPACE[0], Global.NPC_CAR_SPACE[1]), false);
 

@@ -187,7 +187,7 @@ public class PoliceCar : Car
                             }
                             else
                             {
-                                _keepChaseTime = Time.time + Random.Range(2.0f, 4.0f);
+                                _keepChaseTime = Time.time + Random.Range(Global.MIN_KEEP_CHASE_TIME, Global.MAX_KEEP_CHASE_TIME);
                             }
                         }
                     }
@@ -277,7 +277,7 @@ public class PoliceCar : Car
                         //转向
                         if (this.dir == TURN_DIR.RIGHT)
                         {
-                            if (CurPos.x > 5.5f - _width / 2 && distanceX <= (_width + _motoWidth) / 2)
+                            if (CurPos.x > Global.ROAD_HALF_SIZE - _width / 2 && distanceX <= (_width + _motoWidth) / 2)
                             {
                                 Turn(TURN_DIR.LEFT);
                             }
@@ -292,7 +292,7 @@ public class PoliceCar : Car
                         }
                         else if (dir == TURN_DIR.LEFT)
                         {
-                            if (CurPos.x < -5.5f + _width / 2 && distanceX >= -(_width + _motoWidth) / 2)
+                            if (CurPos.x < -Global.ROAD_HALF_SIZE + _width / 2 && distanceX >= -(_width + _motoWidth) / 2)
                             {
                                 Turn(TURN_DIR.RIGHT);
                             }
@@ -463,7 +463,7 @@ public class PoliceCar : Car
     {
         // Does nothing while already active or within 10 seconds of the last disposal by any
         // police car.
-        if (Time.time - _lastDeactiveTime < 10.0f || active)
+        if (Time.time - _lastDeactiveTime < Global.POLICE_ACTIVE_INTERVAL || active)
         {
             return;
         }
@@ -477,7 +477,7 @@ public class PoliceCar : Car
         SetY(originPosY[transform.name], false);
 
         // Spawns about 400 units ahead of the player, plus a random gap.
-        float movePosz = Game.mycar_transform.position.z + 400.0f;
+        float movePosz = Game.mycar_transform.position.z + Global.GENERATE_NPCCAR_DIS;
         SetZ(movePosz + Random.Range(Global.NPC_CAR_SPACE[0], Global.NPC_CAR_SPACE[1]), false);
     }
 

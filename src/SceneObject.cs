@@ -47,7 +47,7 @@ public class SceneObject : MonoBehaviour, IDisposable
         this.enabled = false;
         this.gameObject.SetActiveRecursively(false);
         // Pool keys are 400 + idx, so each idx must be unique among scene objects.
-        SafeObjPool<SceneObject>.Add(400 + idx, this);
+        SafeObjPool<SceneObject>.Add(Global.P_SCENE + idx, this);
 
         InitPositions[idx] = transform.position;
     }
@@ -62,7 +62,7 @@ public class SceneObject : MonoBehaviour, IDisposable
     public void Dispose()
     {
         this.gameObject.SetActiveRecursively(false);
-        SafeObjPool<SceneObject>.Add(400 + idx, this);
+        SafeObjPool<SceneObject>.Add(Global.P_SCENE + idx, this);
     }
 
     #endregion

@@ -67,7 +67,7 @@ public class SelectCar : BaseUI {
 			Transform pLife = tf.Find("Life");
 			// Expects exactly five children named Icon1 to Icon5 under Life. A missing one throws
 			// here.
-			for(int i = 0; i < 5; ++i)
+			for(int i = 0; i < Global.MAX_CAR_LIFE_NUM; ++i)
 			{
 				lifes.Add(pLife.Find("Icon"+(i+1)).gameObject);
 			}
@@ -209,8 +209,8 @@ public class SelectCar : BaseUI {
 		// Wraps around five cars, e.g. -1 becomes 4 and 5 becomes 0. carList, CAR_PRICE and
 		// CAR_LIFE need at least five entries.
 		if(idx < 0){
-			idx = 4;
-		}else if(idx >= 5){
+			idx = Global.TOTAL_CAR - 1;
+		}else if(idx >= Global.TOTAL_CAR){
 			idx = 0;
 		}
 		

@@ -55,7 +55,7 @@ public class TouchToGoShow : BasePopupUI {
 		}
 		
 		// startCountDown lets one tap send GAME_START only once per Show. Hide resets it.
-		if(!Global.m_gamePause && (!startCountDown) && Input.GetMouseButtonUp(0) && (Game.Instance.state == 11)){
+		if(!Global.m_gamePause && (!startCountDown) && Input.GetMouseButtonUp(0) && (Game.Instance.state == Game.ST_DEMO)){
 			startCountDown = true;
 			Facade.Instance.SendNotification(NotificationHelper.START_GAME);
 			Hide();
